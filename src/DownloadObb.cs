@@ -1,0 +1,11 @@
+using UnityEngine;
+
+
+
+/// <summary>
+/// It has no members or behaviour.
+/// </summary>
+public class DownloadObb : MonoBehaviour
+{	
+
+}

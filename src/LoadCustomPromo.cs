@@ -1,0 +1,69 @@
+using UnityEngine;
+using CustomPromotion;
+
+public class LoadCustomPromo : MonoBehaviour
+{
+    [SerializeField]
+    private UILabel label;
+    [SerializeField]
+    private UITexture texture;
+
+    [SerializeField]
+    private FeatureType type;
+
+    private FeatureInfo _info;
+
+	/// <summary>
+	/// Removing before adding keeps a repeated Start from subscribing the handler twice.
+	/// </summary>
+	void Start()
+    {
+        switch (type)
+        {
+            case CustomPromotion.FeatureType.MainMenuFeature:
+                PromotionManager.OnReceivedMainFeatureInfoEvent -= FearureLoaded;
+                PromotionManager.OnReceivedMainFeatureInfoEvent += FearureLoaded;
+                break;
+            case CustomPromotion.FeatureType.MoreGamesFirstFeature:
+                PromotionManager.OnReceivedMoreGamesFirstFeatureInfoEvent -= FearureLoaded;
+                PromotionManager.OnReceivedMoreGamesFirstFeatureInfoEvent += FearureLoaded;
+                break;
+            case CustomPromotion.FeatureType.MoreGamesSecondFeature:
+                PromotionManager.OnReceivedMoreGamesSecondFeatureInfoEvent -= FearureLoaded;
+                PromotionManager.OnReceivedMoreGamesSecondFeatureInfoEvent += FearureLoaded;
+                break;
+            default:
+                break;
+        }
+
+        // Shows the default info at once; this call also runs the handler, which unsubscribes from
+        // all three events.
+        SetupDefaultInfo();
+	}
+
+    void SetupDefaultInfo()
+    {
+        _info = PromotionManager.GetDefaultInfoForFeature(type);
+        FearureLoaded(_info);
+    }
+
+    /// <summary>
+    /// Detaches from every feature event, so the first info delivered is the only one applied.
+    /// </summary>
+    void FearureLoaded(FeatureInfo info)
+    {
+        PromotionManager.OnReceivedMainFeatureInfoEvent -= FearureLoaded;
+        PromotionManager.OnReceivedMoreGamesFirstFeatureInfoEvent -= FearureLoaded;
+        PromotionManager.OnReceivedMoreGamesSecondFeatureInfoEvent -= FearureLoaded;
+
+        _info = info;
+        texture.mainTexture = info.Image;
+        label.text = info.Text;
+    }
+
+    public void OpenUrl()
+    {
+        Debug.Log("try open URL = " + _info.GetURL());
+        Application.OpenURL(_info.GetURL());
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// It has no behaviour. Attaching it changes nothing at runtime.
+/// </summary>
+public class MoPubTest : MonoBehaviour
+{
+	void Start ()
+	{	
+	}
+}
