@@ -46,7 +46,7 @@ namespace EscapeEngine
 			for( int i = 0; i < operationsList.Count; i++ ) {
 				var locOperation = operationsList[i];
 				if( locOperation.LocationEvent == locationEvent ) {
-					locOperation.LocationAction();
+					locOperation.LocationAction.Invoke();
 				}
 			}
 			// Iterates backward so RemoveAt does not shift entries not yet visited.

@@ -64,12 +64,13 @@ namespace EscapeEngine
         /// <param name="gameplayObject">The GameplayObject instance on wich to write the savable state.</param>
         public static void Load(GameplayObjectSavedState data, ref GameplayObject gameplayObject)
         {
-            // Writes back position, rotation and the two flags; operationsIds is not applied by
-            // this method.
+            // Writes back position, rotation and the two flags, and keeps only the snapshot's
+            // operations.
             gameplayObject.Position = data._position;
             gameplayObject.Rotation = data._rotation;
             gameplayObject.IsActive = data._isActive;
             gameplayObject.IsVisible = data._isVisible;
+            gameplayObject.RemoveFinishedOperations(data._operationsIds);
         }
     }
 }

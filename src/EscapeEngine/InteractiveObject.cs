@@ -222,7 +222,7 @@ namespace EscapeEngine
         /// Keeps only operations whose action ID is in the list and removes the rest; an empty list
         /// removes every operation.
         /// </summary>
-        protected void RemoveFinishedOperations(List<int> IDs)
+        protected internal void RemoveFinishedOperations(List<int> IDs)
         {
             List<GameplayOperation> tmpList = new List<GameplayOperation>();
             for (int i = 0; i < operationsList.Count; i++)

@@ -92,7 +92,7 @@ namespace EscapeEngine
             }
         }
 
-        public void PushLocation(Location location, bool addTolocationsStack, bool RemoveCurrentLocationFromLocationsStack)
+        public void PushLocation(Location location, bool addTolocationsStack, bool RemoveCurrentLocationFromLocationsStack = false)
         {
 
             if (RemoveCurrentLocationFromLocationsStack)

@@ -174,7 +174,7 @@ namespace EscapeEngine.Minigame
 
         public void Save()
         {
-            var data = new EscapeEngine.Minigame.MinigameSerialization();
+            var data = new EscapeEngine.MinigameSerialization();
             data.ID = this.ID.ID;
             data.state = this.IsWin;
             // Each minigame gets its own file, "MG" followed by the ID and ".xml", under

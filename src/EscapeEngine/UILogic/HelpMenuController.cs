@@ -22,7 +22,7 @@ namespace EscapeEngine.UILogic
 		{
 			// Subscribes to a static event, so the matching removal in OnDestroy is needed to stop
 			// a destroyed menu from being called back.
-			FBG.FBG_YouTube.VideoPlaybackEvent += new FBG.FBG_VideoStoppedDel(VideoStoppedPlaying);
+			ELVEVIO.ELVEVIO_YouTube.VideoPlaybackEvent += new ELVEVIO.ELVEVIO_VideoStoppedDel(VideoStoppedPlaying);
 		}
 
 		/// <summary>
@@ -117,7 +117,7 @@ namespace EscapeEngine.UILogic
 
 		void OnDestroy()
 		{
-			FBG.FBG_YouTube.VideoPlaybackEvent -= new FBG.FBG_VideoStoppedDel(VideoStoppedPlaying);
+			ELVEVIO.ELVEVIO_YouTube.VideoPlaybackEvent -= new ELVEVIO.ELVEVIO_VideoStoppedDel(VideoStoppedPlaying);
 		} 
 	}
 }

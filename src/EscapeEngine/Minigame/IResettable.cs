@@ -1,0 +1,10 @@
+namespace EscapeEngine.Minigame
+{
+	/// <summary>
+	/// Something a minigame puts back to its starting state.
+	/// </summary>
+	public interface IResettable
+	{
+		void Reset();
+	}
+}
