@@ -20,6 +20,12 @@ public class ReachabilityManager : MonoSingleton<ReachabilityManager>
 {
 	public ReachabilityConstants.ReachabilityStatus CurrentReachabilityStatus { get; private set; }
 
+	// A scene load drops this object; the one made again on the next call checks at once.
+	protected override void Init ()
+	{
+		Update ();
+	}
+
 	public void Update ()
 	{
 		CurrentReachabilityStatus = Application.internetReachability == NetworkReachability.NotReachable

@@ -9,7 +9,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Base of the tests: each starts on an empty scene with the bundled settings, as a fresh install would.
+/// Base of the tests: each starts on an empty scene with the bundled settings and no PlayerPrefs, as a fresh install would.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
@@ -23,6 +23,10 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		UnityHost.Reset();
+		Unibiller.ResetForTests();
+		FB.ErrorForTests = null;
+		Application.lastOpenedURL = null;
+		File.Delete(Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"));
 		foreach (string dir in new[] { "UserSettings", "ApplicationSettings" })
 		{
 			string path = Path.Combine(Application.persistentDataPath, dir);
@@ -38,8 +42,8 @@ public abstract class GameTest : IDisposable
 		UnityHost.Reset();
 	}
 
-	// The settings' in-memory copies, so that a test's changes do not reach the next test.
-	static void ClearCache(Type settingsClass)
+	/// <summary>Forgets the settings' in-memory copies, as a new run of the game would.</summary>
+	protected static void ClearCache(Type settingsClass)
 	{
 		object settings = settingsClass.GetField("_settings", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
 		foreach (string name in new[] { "dataDictionary", "noneKeyDictionary" })

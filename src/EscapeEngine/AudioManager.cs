@@ -155,7 +155,6 @@ namespace EscapeEngine
 			go.transform.parent = _soundObjectsPoolGO.transform;
 			soundObject = go.AddComponent<SoundHandler>();
 			soundObject.PlayCompleted += SoundHandlerPlayCompleted;
-			_soundObjectsPool.Add( soundObject );
 			Object.DontDestroyOnLoad( go );
 			return soundObject;
 		}

@@ -23,6 +23,7 @@ public class PurchaseEvent
 public static class Unibiller
 {
 	static readonly List<string> paid = new List<string>();
+	static readonly List<string> delivered = new List<string>(); // the device's record: purchases completed or restored
 
 	public static event Action<UnibillState> onBillerReady;
 	public static event Action<bool> onTransactionsRestored;
@@ -53,6 +54,7 @@ public static class Unibiller
 	{
 		if (paid.Contains(purchasableId))
 		{
+			delivered.Add(purchasableId);
 			Debug.Log("Unibiller: purchase of " + purchasableId + " completed");
 			onPurchaseCompleteEvent?.Invoke(new PurchaseEvent(Find(purchasableId)));
 			return;
@@ -61,22 +63,26 @@ public static class Unibiller
 		onPurchaseFailed?.Invoke(Find(purchasableId));
 	}
 
-	public static int GetPurchaseCount(string purchasableId) => paid.Count(p => p == purchasableId);
+	public static int GetPurchaseCount(string purchasableId) => delivered.Count(p => p == purchasableId);
 
 	public static void restoreTransactions()
 	{
 		foreach (string id in paid.Distinct().ToList())
+		{
+			if (!delivered.Contains(id)) delivered.Add(id);
 			onPurchaseCompleteEvent?.Invoke(new PurchaseEvent(Find(id)));
+		}
 		onTransactionsRestored?.Invoke(true);
 	}
 
-	// For tests only (the game never calls these): a paid purchase of the product, as if the store had charged for it.
+	// For tests only (the game never calls these): the store account pays for the product; a purchase or restore then delivers it.
 	public static void RecordPaidPurchaseForTests(string purchasableId) => paid.Add(purchasableId);
 
 	// For tests only: forgets paid purchases, the loaded list and every subscriber.
 	public static void ResetForTests()
 	{
 		paid.Clear();
+		delivered.Clear();
 		Initialised = false;
 		AllPurchasableItems = new PurchasableItem[0];
 		onBillerReady = null; onTransactionsRestored = null; onPurchaseCancelled = null; onPurchaseFailed = null; onPurchaseCompleteEvent = null;

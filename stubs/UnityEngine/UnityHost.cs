@@ -55,7 +55,9 @@ namespace UnityEngine
 
 		internal static void Clear()
 		{
-			foreach (GameObject go in Objects.ToArray()) if (go.transform.parent == null) DestroyGameObject(go);
+			// an OnDestroy may make objects again (a singleton's Instance): they go too
+			while (Objects.Exists(go => go.transform.parent == null))
+				foreach (GameObject go in Objects.ToArray()) if (go.transform.parent == null) DestroyGameObject(go);
 			Objects.Clear();
 			Invokes.Clear();
 			Routines.Clear();

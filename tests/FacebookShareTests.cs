@@ -1,0 +1,57 @@
+using EscapeEngine;
+using EscapeEngine.UILogic;
+using SettingsSystem;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Job 19: the share button signs in, posts by FacebookSettings and shows the result alert.
+/// </summary>
+public class FacebookShareTests : GameTest
+{
+	// Taps the scene's share button (the class is internal to the game) and returns the log and the alert shown.
+	static string Share(out FacebookSharingPrefabController alert)
+	{
+		GameObject button = new GameObject("Share", typeof(GameManager).Assembly.GetType("EscapeEngine.UILogic.FacebookButton"));
+		string log = CaptureLog(() => UnityHost.Tap(button));
+		alert = Object.FindObjectOfType<FacebookSharingPrefabController>();
+		return log;
+	}
+
+	static string Text(FacebookSharingPrefabController alert) => ((UILabel)Get(alert, "label")).text;
+
+	[Fact]
+	public void ShareShowsTheSuccessAlertUnderTheCameraUntilTapped()
+	{
+		Camera camera = Make<Camera>();
+		string log = Share(out FacebookSharingPrefabController alert);
+		Assert.Contains("FB.Feed http://127.0.0.1:8765/game | Escape | " + Localization.Get("facebook_caption"), log);
+		Assert.Equal(Localization.Get("facebook_success_shared"), Text(alert));
+		UnityHost.RunFrames(1);
+		Assert.Same(camera.transform, alert.transform.parent);
+
+		UnityHost.Tap(alert.gameObject);
+		Assert.Null(Object.FindObjectOfType<FacebookSharingPrefabController>());
+	}
+
+	[Theory]
+	[InlineData(true, "FB.Feed")]
+	[InlineData(false, "FB.API POST /me/feed")]
+	public void FailedPostShowsTheFailureAlert(bool uiFeed, string post)
+	{
+		FacebookSettings settings = ApplicationSettings.Get<FacebookSettings>();
+		settings.UIFeed = uiFeed;
+		ApplicationSettings.Set(settings);
+		FB.ErrorForTests = "network error";
+		try
+		{
+			Assert.Contains(post, Share(out FacebookSharingPrefabController alert));
+			Assert.Equal(Localization.Get("facebook_failed_shared"), Text(alert));
+			Assert.Equal("alert_error", ((UISprite)Get(alert, "bgSprite")).spriteName);
+		}
+		finally
+		{
+			FB.ErrorForTests = null;
+		}
+	}
+}
