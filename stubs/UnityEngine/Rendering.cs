@@ -114,9 +114,8 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 		public Material(Shader shader) { }
-		public void SetFloat(string propertyName, float value) { floats[propertyName] = value; }
+		public void SetFloat(string propertyName, float value) { }
 	}
 
 	public sealed class Graphics
