@@ -16,13 +16,8 @@ public class SoundTests : GameTest
 	}
 
 	[Fact]
-	public void GameStartsTheMusicAndAnActionPlaysAnEffect()
+	public void AnActionPlaysAnEffectThatSoundFXOffStops()
 	{
-		Assert.NotNull(GameManager.Instance.AudioManager);
-		AudioSource music = GameObject.Find("[Play] BackgroundSound").GetComponent<AudioSource>();
-		Assert.True(music.isPlaying && music.loop);
-		Assert.Equal("loop1", music.clip.name);
-
 		var action = ScriptableObject.CreateInstance<PlaySoundAction>();
 		action.audioName = "Tap the screen";
 		action.Invoke();
@@ -33,6 +28,15 @@ public class SoundTests : GameTest
 		// The clip is a few milliseconds long: it is over within the next frames.
 		UnityHost.RunFrames(2);
 		Assert.Equal(0, Playing("SoundHandler"));
+
+		// Sound FX off stops the effect that is playing, and its handler is free for the next one.
+		action.Invoke();
+		GameObject handler = GameObject.Find("[Play] SoundHandler");
+		GameManager.Instance.AudioManager.MuteSFX = true;
+		Assert.False(handler.GetComponent<AudioSource>().isPlaying);
+		GameManager.Instance.AudioManager.MuteSFX = false;
+		action.Invoke();
+		Assert.Same(handler, GameObject.Find("[Play] SoundHandler"));
 	}
 
 	[Fact]

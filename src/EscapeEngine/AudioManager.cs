@@ -74,9 +74,9 @@ namespace EscapeEngine
 					prefs.MuteSFX = value;
 					UserSettings.Set( prefs );
 					if( _muteSFX ) {
-						// Stopped handlers stay in the active list unless Stop raises
-						// PlayCompleted.
-						foreach( var soundObject in _activeSoundObjectsPool ) {
+						// Stop raises PlayCompleted, which moves the handler back to the free
+						// pool, so the loop goes over a copy of the active list.
+						foreach( var soundObject in _activeSoundObjectsPool.ToArray() ) {
 							soundObject.Stop();
 						}
 					}
@@ -148,6 +148,7 @@ namespace EscapeEngine
 			if( _soundObjectsPool.Count > 0 ) {
 				soundObject = _soundObjectsPool[_soundObjectsPool.Count - 1];
 				_soundObjectsPool.RemoveAt( _soundObjectsPool.Count - 1 );
+				_activeSoundObjectsPool.Add( soundObject );
 				return soundObject;
 			}
 			// Если в пуле не осталось звуков для воспроизведения, то создать звуковой хэндлер
@@ -155,6 +156,7 @@ namespace EscapeEngine
 			go.transform.parent = _soundObjectsPoolGO.transform;
 			soundObject = go.AddComponent<SoundHandler>();
 			soundObject.PlayCompleted += SoundHandlerPlayCompleted;
+			_activeSoundObjectsPool.Add( soundObject );
 			Object.DontDestroyOnLoad( go );
 			return soundObject;
 		}
