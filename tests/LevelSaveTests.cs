@@ -127,17 +127,25 @@ public class LevelSaveTests : GameplaySceneTest
 	{
 		var key = Scene<InventoryObject>("key");
 		var coin = Scene<InventoryObject>("coin");
+		var rope = Scene<InventoryObject>("rope");
 		var inventory = Inventory.Instance;
 		inventory.Reinit();
 		inventory.AddObject(coin);
 		inventory.AddObject(key);
+		// The rope is used up.
+		rope.HideObject();
+		rope.DeactivateObject();
 		handler.SaveInventoryData();
+		// The level loads anew: the inventory empty, the rope as the scene holds it.
 		inventory.RemoveObject(coin);
 		inventory.RemoveObject(key);
+		rope.ShowObject();
+		rope.ActivateObject();
 
 		handler.LoadInventoryData();
 		Assert.Equal(new[] { coin, key }, inventory.AddedInventoryObjects);
 		Assert.True(key.IsVisible && key.IsActive);
+		Assert.False(rope.IsVisible || rope.IsActive);
 	}
 
 	[Fact]

@@ -156,6 +156,8 @@ namespace EscapeEngine {
 			} else {
 				Debug.Log( "path = " + dataPath + " do not exist!" );
 			}
+			
+			LoadInventoryObjectsData();
 		}
 
 		/// <summary>
