@@ -37,21 +37,18 @@ public class FacebookShareTests : GameTest
 	[Theory]
 	[InlineData(true, "FB.Feed")]
 	[InlineData(false, "FB.API POST /me/feed")]
-	public void FailedPostShowsTheFailureAlert(bool uiFeed, string post)
+	public void PostWhileOfflineShowsTheFailureAlert(bool uiFeed, string post)
 	{
 		FacebookSettings settings = ApplicationSettings.Get<FacebookSettings>();
 		settings.UIFeed = uiFeed;
 		ApplicationSettings.Set(settings);
-		FB.ErrorForTests = "network error";
-		try
-		{
-			Assert.Contains(post, Share(out FacebookSharingPrefabController alert));
-			Assert.Equal(Localization.Get("facebook_failed_shared"), Text(alert));
-			Assert.Equal("alert_error", ((UISprite)Get(alert, "bgSprite")).spriteName);
-		}
-		finally
-		{
-			FB.ErrorForTests = null;
-		}
+		// Signed in while online; then the device goes offline.
+		Share(out FacebookSharingPrefabController alert);
+		UnityHost.Tap(alert.gameObject);
+		Application.internetReachability = NetworkReachability.NotReachable;
+
+		Assert.Contains(post, Share(out alert));
+		Assert.Equal(Localization.Get("facebook_failed_shared"), Text(alert));
+		Assert.Equal("alert_error", ((UISprite)Get(alert, "bgSprite")).spriteName);
 	}
 }

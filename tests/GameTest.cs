@@ -9,7 +9,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Base of the tests: each starts on an empty scene with the bundled settings and no PlayerPrefs, as a fresh install would.
+/// Base of the tests: each starts on an empty scene with the bundled settings and no PlayerPrefs, as a fresh install would, on a device that is online.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
@@ -24,7 +24,7 @@ public abstract class GameTest : IDisposable
 	{
 		UnityHost.Reset();
 		Unibiller.ResetForTests();
-		FB.ErrorForTests = null;
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Application.lastOpenedURL = null;
 		File.Delete(Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"));
 		foreach (string dir in new[] { "UserSettings", "ApplicationSettings" })

@@ -10,22 +10,10 @@ using Xunit;
 /// </summary>
 public class PurchaseTests : GameTest
 {
-	readonly NetworkReachability reachability = Application.internetReachability;
 	BonusMenuController menu;
 	AlertUIController alert;
 	PackUIController pack1, pack2;
 	GameObject allIn;
-
-	public PurchaseTests()
-	{
-		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-	}
-
-	public override void Dispose()
-	{
-		base.Dispose();
-		Application.internetReachability = reachability;
-	}
 
 	/// <summary>The UI root (with the child the blackout goes under) and an alert, as a menu scene holds them.</summary>
 	public static AlertUIController NewAlert()

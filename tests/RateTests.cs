@@ -5,14 +5,6 @@ using Xunit;
 
 public class RateTests : LevelSceneTest
 {
-	readonly NetworkReachability reachability = Application.internetReachability;
-
-	public override void Dispose()
-	{
-		Application.internetReachability = reachability;
-		base.Dispose();
-	}
-
 	/// <summary>A level's gameplay panel starts: is the rate prompt due?</summary>
 	static bool PromptDueAt(int fullIndex)
 	{

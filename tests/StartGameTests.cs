@@ -7,13 +7,11 @@ using Xunit;
 /// <summary>Job 1: the first scene's initializer brings the game up.</summary>
 public class StartGameTests : GameTest
 {
-	readonly NetworkReachability reachability = Application.internetReachability;
 	readonly CultureInfo culture = CultureInfo.CurrentUICulture;
 	readonly string language = Localization.language;
 
 	public override void Dispose()
 	{
-		Application.internetReachability = reachability;
 		CultureInfo.CurrentUICulture = culture;
 		Localization.language = language;
 		base.Dispose();

@@ -104,24 +104,16 @@ public class WalkthroughTests : GameTest
 	[Fact]
 	public void OfflineCardAndHelpShowTheInternetError()
 	{
-		NetworkReachability reachability = Application.internetReachability;
 		Application.internetReachability = NetworkReachability.NotReachable;
-		try
-		{
-			AlertUIController alert = PurchaseTests.NewAlert();
-			UnityHost.Tap(OpenMenu(alert)[0]);
-			Assert.Equal(Localization.Get("internet_is_not_available"), PurchaseTests.Caption(alert));
-			UnityHost.Tap(alert.gameObject);
+		AlertUIController alert = PurchaseTests.NewAlert();
+		UnityHost.Tap(OpenMenu(alert)[0]);
+		Assert.Equal(Localization.Get("internet_is_not_available"), PurchaseTests.Caption(alert));
+		UnityHost.Tap(alert.gameObject);
 
-			HelpMenuController help = Make<HelpMenuController>();
-			Set(help, "alert", alert);
-			help.OnWatchButtonClick();
-			Assert.True(alert.gameObject.activeSelf);
-			Assert.Null(Application.loadedLevelName);
-		}
-		finally
-		{
-			Application.internetReachability = reachability;
-		}
+		HelpMenuController help = Make<HelpMenuController>();
+		Set(help, "alert", alert);
+		help.OnWatchButtonClick();
+		Assert.True(alert.gameObject.activeSelf);
+		Assert.Null(Application.loadedLevelName);
 	}
 }

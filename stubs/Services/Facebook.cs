@@ -1,4 +1,5 @@
 // Stand-in for the Facebook SDK: not Facebook's code; the local user is signed in and posts go nowhere (logged).
+// While the device is offline (Application.internetReachability), sign-in and posts answer with an error.
 using System.Collections.Generic;
 using Facebook;
 using UnityEngine;
@@ -11,9 +12,6 @@ public class FBResult
 
 public static class FB
 {
-	// For tests only: when set, Feed and API answer with this error.
-	public static string ErrorForTests;
-
 	public static bool IsInitialized { get; private set; }
 	public static bool IsLoggedIn { get; private set; }
 	public static string UserId => IsLoggedIn ? System.Environment.UserName : "";
@@ -26,8 +24,8 @@ public static class FB
 
 	public static void Login(string scope = "", FacebookDelegate callback = null)
 	{
-		IsLoggedIn = true;
-		callback?.Invoke(new FBResult(null));
+		IsLoggedIn = OfflineError() == null;
+		callback?.Invoke(new FBResult(OfflineError()));
 	}
 
 	public static void Feed(string toId = "", string link = "", string linkName = "", string linkCaption = "", string linkDescription = "",
@@ -35,13 +33,18 @@ public static class FB
 		Dictionary<string, string[]> properties = null, FacebookDelegate callback = null)
 	{
 		Debug.Log("FB.Feed " + link + " | " + linkName + " | " + linkCaption + " | " + linkDescription + " | " + picture);
-		callback?.Invoke(new FBResult(ErrorForTests));
+		callback?.Invoke(new FBResult(OfflineError()));
 	}
 
 	public static void API(string query, HttpMethod method, FacebookDelegate callback = null, Dictionary<string, string> formData = null)
 	{
 		Debug.Log("FB.API " + method + " " + query + " " + string.Join(", ", formData ?? new Dictionary<string, string>()));
-		callback?.Invoke(new FBResult(ErrorForTests));
+		callback?.Invoke(new FBResult(OfflineError()));
+	}
+
+	static string OfflineError()
+	{
+		return Application.internetReachability == NetworkReachability.NotReachable ? "network error" : null;
 	}
 }
 
