@@ -111,7 +111,8 @@ public class LayoutHelpersTests : GameTest
 		UnityHost.RunFrames(45);
 		var output = (UITexture)Get(blur, "outputTexture");
 		Assert.Null(output.mainTexture);
-		UnityHost.RunFrames(10);
+		// the grab finds both blur shaders and runs its passes
+		Assert.DoesNotContain("You should move", CaptureLog(() => UnityHost.RunFrames(10)));
 		Assert.Equal(480, output.mainTexture.width);
 		Assert.Equal(270, output.mainTexture.height);
 		Assert.Equal(5, camera.cullingMask);

@@ -106,10 +106,16 @@ namespace UnityEngine
 		public void Render() { }
 	}
 
-	// the project ships no shaders
+	// a shader is found when a .shader file under Resources declares its name (Shader "<name>" { ... })
 	public sealed class Shader : Object
 	{
-		public static Shader Find(string name) { return null; }
+		public static Shader Find(string name)
+		{
+			foreach (string file in Directory.GetFiles(Resources.Root, "*.shader", SearchOption.AllDirectories))
+				foreach (string line in File.ReadAllLines(file))
+					if (line.TrimStart().StartsWith("Shader \"" + name + "\"")) return new Shader { name = name };
+			return null;
+		}
 	}
 
 	public class Material : Object

@@ -27,7 +27,7 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
-		static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
+		internal static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 
