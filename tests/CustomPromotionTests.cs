@@ -21,7 +21,7 @@ public class CustomPromotionTests : GameTest
 
 	public CustomPromotionTests()
 	{
-		string xml = Resources.Load<TextAsset>("CustomPromotion/promotion").text;
+		string xml = ((TextAsset)Resources.Load("CustomPromotion/promotion", typeof(TextAsset))).text;
 		files["/promotion.xml"] = Encoding.UTF8.GetBytes(xml.Replace("More", "Even more").Replace("Try", "Now try").Replace("/and<", "/android<"));
 		for (int i = 1; i < 4; i++)
 			files["/" + Saved[i] + ".png"] = new Texture2D(i, i + 1).EncodeToPNG();

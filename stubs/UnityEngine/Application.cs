@@ -24,8 +24,6 @@ namespace UnityEngine
 
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
 
-		public static bool isEditor { get { return false; } }
-
 		public static SystemLanguage systemLanguage
 		{
 			get
@@ -128,12 +126,11 @@ namespace UnityEngine
 	public sealed class Time
 	{
 		public static float deltaTime { get; internal set; }
-		public static float time { get; internal set; }
 	}
 
-	public enum KeyCode { None = 0, Escape = 27 }
+	public enum KeyCode { Escape = 27 }
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): not Unity's code; only what the game's scripts call.
 using System;
-using System.Collections;
 
 namespace UnityEngine
 {
@@ -17,8 +16,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
 		public Component[] GetComponentsInChildren(Type t, bool includeInactive) { return _gameObject.GetComponentsInChildren(t, includeInactive); }
-		public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { _gameObject.SendMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -47,20 +44,9 @@ namespace UnityEngine
 		public MonoBehaviour() { }
 
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
-
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine); }
-
-		public void StopAllCoroutines() { Engine.Routines.RemoveAll(r => r.owner == this); }
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class Coroutine : YieldInstruction
-	{
-		internal bool done;
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }

@@ -99,15 +99,6 @@ namespace UnityEngine
 			if (children) foreach (Transform t in go._transform.children) Walk(t.gameObject, type, true, includeInactive, found);
 		}
 
-		public void SendMessage(string methodName) { Engine.SendMessage(this, methodName, null, true); }
-
-		public void SendMessage(string methodName, object value) { Engine.SendMessage(this, methodName, value, true); }
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			Engine.SendMessage(this, methodName, value, options == SendMessageOptions.RequireReceiver);
-		}
-
 		public static GameObject Find(string name)
 		{
 			foreach (GameObject go in Engine.Objects) if (go.name == name && go.activeInHierarchy) return go;
@@ -120,6 +111,4 @@ namespace UnityEngine
 			return null;
 		}
 	}
-
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

@@ -129,8 +129,8 @@ namespace UnityEngine
 		public static void Blit(Texture source, RenderTexture dest, Material mat) { RenderTexture.active = dest; }
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum CameraClearFlags { Skybox = 1, SolidColor = 2 }
+	public enum FilterMode { Bilinear = 1 }
+	public enum TextureFormat { ARGB32 = 5 }
 	public enum RenderTextureFormat { ARGB32 = 0 }
 }

@@ -6,17 +6,12 @@
 //
 // Prefab file format (plain text; '#' starts a comment line; two spaces of indent per level):
 //   object <Name>                 a GameObject; an indented `object` is a child of the one above it
-//     active = false              optional, directly under an object: its activeSelf, tag or layer
 //     component <TypeName>        full type name (namespace.Type), looked up in every loaded assembly
-//       <field> = <value>         a field/property of that component: int, float, true/false, an enum name,
-//                                 x,y[,z[,w]] for Vector2/Vector3/Color, plain text, a comma list for an array
-//                                 or List, &<ObjectName> = an object of the prefab, &<ObjectName>/<TypeName> =
-//                                 a component of an object of the prefab
+//       <field> = <value>         a field/property of that component; the value &<ObjectName>/<TypeName> is a
+//                                 component of an object of the prefab
 // A template is not in the scene: it gets no messages and no Find finds it; Instantiate makes live copies.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text;
@@ -30,8 +25,6 @@ namespace UnityEngine
 		internal static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
-
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
 		public static Object Load(string path, Type systemTypeInstance)
 		{
@@ -140,8 +133,7 @@ namespace UnityEngine
 					int eq = line.IndexOf('=');
 					string member = line.Substring(0, eq).Trim(), value = line.Substring(eq + 1).Trim();
 					object on = target;
-					if (on is GameObject go && member == "active") go.activeSelf = bool.Parse(value);
-					else references.Add(() => Set(on, member, value, all));
+					references.Add(() => Set(on, member, value, all));
 				}
 			}
 			foreach (Action set in references) set();
@@ -164,45 +156,20 @@ namespace UnityEngine
 			{
 				BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 				FieldInfo f = t.GetField(member, flags);
-				if (f != null) { f.SetValue(on, Convert(value, f.FieldType, all)); return; }
+				if (f != null) { f.SetValue(on, Reference(value, all)); return; }
 				PropertyInfo p = t.GetProperty(member, flags);
-				if (p != null && p.CanWrite) { p.SetValue(on, Convert(value, p.PropertyType, all)); return; }
+				if (p != null && p.CanWrite) { p.SetValue(on, Reference(value, all)); return; }
 			}
 			throw new MissingMemberException(on.GetType().FullName, member);
 		}
 
-		static object Convert(string value, Type type, List<GameObject> all)
+		// &<ObjectName>/<TypeName>
+		static Component Reference(string value, List<GameObject> all)
 		{
-			if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
-			{
-				Type element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
-				string[] items = value.Length == 0 ? new string[0] : value.Split(',');
-				IList list = type.IsArray ? (IList)Array.CreateInstance(element, items.Length) : (IList)Activator.CreateInstance(type);
-				for (int i = 0; i < items.Length; i++)
-				{
-					object item = Convert(items[i].Trim(), element, all);
-					if (type.IsArray) list[i] = item; else list.Add(item);
-				}
-				return list;
-			}
-			if (value.StartsWith("&"))
-			{
-				string[] parts = value.Substring(1).Split('/');
-				GameObject go = all.Find(g => g.name == parts[0]);
-				if (parts.Length == 1) return go;
-				foreach (Component c in go.components) if (c.GetType().FullName == parts[1] || c.GetType().Name == parts[1]) return c;
-				return null;
-			}
-			if (type == typeof(string)) return value;
-			if (type.IsEnum) return Enum.Parse(type, value);
-			if (type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Color))
-			{
-				float[] n = Array.ConvertAll(value.Split(','), s => float.Parse(s, CultureInfo.InvariantCulture));
-				if (type == typeof(Vector2)) return new Vector2(n[0], n[1]);
-				if (type == typeof(Vector3)) return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0);
-				return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1);
-			}
-			return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+			string[] parts = value.Substring(1).Split('/');
+			GameObject go = all.Find(g => g.name == parts[0]);
+			foreach (Component c in go.components) if (c.GetType().FullName == parts[1] || c.GetType().Name == parts[1]) return c;
+			return null;
 		}
 	}
 

@@ -22,7 +22,7 @@ namespace UnityEngine
 		{
 			if (target == null || !target.activeInHierarchy) return;
 			Collider collider = target.GetComponent<Collider>();
-			if (collider == null || collider.enabled) Engine.SendMessage(target, "OnClick", null, false);
+			if (collider == null || collider.enabled) Engine.SendMessage(target, "OnClick");
 		}
 
 		public static void PressKey(KeyCode key) { Input.pending.Add(key); }
@@ -70,9 +70,7 @@ namespace UnityEngine
 		internal class Routine
 		{
 			public MonoBehaviour owner;
-			public readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-			public readonly Coroutine handle = new Coroutine();
-			public Coroutine waitFor;
+			public IEnumerator routine;
 			public double due;
 			public int frame;
 		}
@@ -116,13 +114,11 @@ namespace UnityEngine
 			return true;
 		}
 
-		internal static void SendMessage(GameObject go, string name, object arg, bool requireReceiver)
+		internal static void SendMessage(GameObject go, string name)
 		{
-			bool found = false;
 			if (go.activeInHierarchy)
 				foreach (Component c in go.components.ToArray())
-					if (c is MonoBehaviour && !c.destroyed) found |= Send(c, name, arg, out _);
-			if (!found && requireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
+					if (c is MonoBehaviour && !c.destroyed) Send(c, name);
 		}
 
 		internal static void Broadcast(string name, object arg)
@@ -225,39 +221,22 @@ namespace UnityEngine
 			Invokes.Add(new Timer { owner = owner, method = method, due = clock + seconds });
 		}
 
-		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
+		static void StartRoutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Routine r = new Routine { owner = owner };
-			r.stack.Push(routine);
+			Routine r = new Routine { owner = owner, routine = routine };
 			Routines.Add(r);
 			Step(r);
-			return r.handle;
 		}
 
 		// runs a coroutine to its next yield
 		static void Step(Routine r)
 		{
 			r.frame = frame;
-			r.waitFor = null;
-			while (r.stack.Count > 0)
-			{
-				IEnumerator top = r.stack.Peek();
-				bool moved;
-				try { moved = top.MoveNext(); }
-				catch (Exception e) { Debug.LogException(e); moved = false; r.stack.Clear(); }
-				if (!moved)
-				{
-					if (r.stack.Count > 0) r.stack.Pop();
-					continue;
-				}
-				object y = top.Current;
-				if (y is IEnumerator inner) { r.stack.Push(inner); continue; }
-				r.due = y is WaitForSeconds w ? clock + w.seconds : clock;
-				r.waitFor = y as Coroutine;
-				return;
-			}
-			r.handle.done = true;
-			Routines.Remove(r);
+			bool moved;
+			try { moved = r.routine.MoveNext(); }
+			catch (Exception e) { Debug.LogException(e); moved = false; }
+			if (moved) r.due = r.routine.Current is WaitForSeconds w ? clock + w.seconds : clock;
+			else Routines.Remove(r);
 		}
 
 		internal static void LoadLevel(string name)
@@ -290,7 +269,6 @@ namespace UnityEngine
 			frame++;
 			clock += deltaTime;
 			Time.deltaTime = deltaTime;
-			Time.time = (float)clock;
 			Input.down.Clear();
 			Input.down.UnionWith(Input.pending);
 			Input.pending.Clear();
@@ -306,7 +284,7 @@ namespace UnityEngine
 			foreach (Timer t in Invokes.ToArray())
 				if (clock >= t.due - 1e-6 && Invokes.Remove(t) && !t.owner.destroyed) Send(t.owner, t.method);
 			foreach (Routine r in Routines.ToArray())
-				if (Routines.Contains(r) && r.frame != frame && clock >= r.due - 1e-6 && (r.waitFor == null || r.waitFor.done)) Step(r);
+				if (Routines.Contains(r) && r.frame != frame && clock >= r.due - 1e-6) Step(r);
 			ProcessUnload();
 			Input.down.Clear();
 		}
