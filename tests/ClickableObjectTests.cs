@@ -69,8 +69,12 @@ public class ClickableObjectTests : GameplaySceneTest
 		show.ActionObject = key;
 		var sound = ScriptableObject.CreateInstance<PlaySoundAction>();
 		sound.audioName = "Tap the screen";
+		var paint = ScriptableObject.CreateInstance<ChangeGameplayObjectColorAction>();
+		paint.ActionObject = key;
+		paint.Colour = new Color(1, 0, 0, 1);
 		var turn = ScriptableObject.CreateInstance<ChangeGameplayObjectRotationByAction>();
-		var box = Obj("box", Op(GameplayEvent.FirstClick, show, true), Op(GameplayEvent.SimpleClick, sound), Op(GameplayEvent.NotFirstClick, turn));
+		var box = Obj("box", Op(GameplayEvent.FirstClick, show, true), Op(GameplayEvent.FirstClick, paint, true),
+			Op(GameplayEvent.SimpleClick, sound), Op(GameplayEvent.NotFirstClick, turn));
 		turn.ActionObject = box;
 		turn.RotationDegrees = 90;
 		var remove = ScriptableObject.CreateInstance<RemoveAction>();
@@ -82,6 +86,7 @@ public class ClickableObjectTests : GameplaySceneTest
 		string log = CaptureLog(() => UnityHost.Tap(box.gameObject));
 		Assert.Contains("AudioSource plays Tap the screen", log);
 		Assert.True(key.IsVisible && key.IsActive);
+		Assert.Equal(paint.Colour, key.WidgetComponent.color);
 		Assert.Equal(0, box.Rotation);
 		UnityHost.Tap(box.gameObject);
 		Assert.Equal(90, box.Rotation);

@@ -5,7 +5,7 @@ using UnityEngine;
 namespace EscapeEngine
 {
     /// <summary>
-    /// Holds a target object and a colour. Invoke only writes the log line.
+    /// Sets the target object's widget colour to Colour.
     /// </summary>
     [Serializable]
     public class ChangeGameplayObjectColorAction : GameplayAction
@@ -18,6 +18,7 @@ namespace EscapeEngine
         public override void Invoke()
         {
             Debug.Log("ACTION! Change color: " + ActionObject.ID.Name);
+            ActionObject.WidgetComponent.color = Colour;
         }
     }
 }

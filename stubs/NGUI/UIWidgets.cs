@@ -70,6 +70,7 @@ public class UIWidget : UIRect
 	public int width { get { return mWidth; } set { mWidth = value; } }
 	public int height { get { return mHeight; } set { mHeight = value; } }
 	public float alpha { get { return mAlpha; } set { mAlpha = Math.Clamp(value, 0f, 1f); } }
+	public Color color { get; set; }
 
 	protected override void SetSize(bool horizontal, int size)
 	{
