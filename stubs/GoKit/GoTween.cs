@@ -8,14 +8,13 @@ public enum GoEaseType { Linear, QuadIn }
 
 public enum GoLoopType { RestartFromBeginning, PingPong }
 
-/// <summary>What tweens, chains and flows share: iterations of one pass, play/pause/restart and completion.</summary>
+/// <summary>What tweens, chains and flows share: iterations of one pass, play and completion.</summary>
 public abstract class AbstractGoTween
 {
 	public float duration;
 	public int iterations = 1;
 	public GoLoopType loopType;
 	public float totalElapsed;
-	public bool isPaused;
 	public bool isComplete;
 	Action<AbstractGoTween> _onComplete;
 	int _iteration;
@@ -27,33 +26,16 @@ public abstract class AbstractGoTween
 		_onComplete = onComplete;
 	}
 
-	/// <summary>Runs (again) under Go from where it stands.</summary>
+	/// <summary>Runs under Go from where it stands.</summary>
 	public void play()
 	{
-		isPaused = false;
 		Go.addTween(this);
-	}
-
-	public void pause()
-	{
-		isPaused = true;
-	}
-
-	/// <summary>Back to the start and runs from there.</summary>
-	public void restart()
-	{
-		totalElapsed = 0f;
-		_iteration = 0;
-		isComplete = false;
-		goTo(0f);
-		play();
 	}
 
 	/// <summary>Advances by dt; true once complete (the onComplete handler has then run).</summary>
 	public bool update(float dt)
 	{
 		if (isComplete) return true;
-		if (isPaused) return false;
 		totalElapsed = Math.Min(totalElapsed + dt, totalDuration);
 		goTo(totalElapsed);
 		if (totalElapsed < totalDuration) return false;
@@ -127,7 +109,6 @@ public abstract class AbstractGoTweenCollection : AbstractGoTween
 	protected AbstractGoTweenCollection(GoTweenCollectionConfig config)
 	{
 		iterations = config.iterations;
-		loopType = config.loopType;
 	}
 
 	protected void add(float startTime, AbstractGoTween tween)
@@ -232,7 +213,6 @@ public class GoTweenConfig
 public class GoTweenCollectionConfig
 {
 	internal int iterations = 1;
-	internal GoLoopType loopType;
 
 	public GoTweenCollectionConfig setIterations(int iterations)
 	{

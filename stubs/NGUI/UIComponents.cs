@@ -32,16 +32,8 @@ public class UIAtlas : MonoBehaviour
 {
 }
 
-public class UIWidgetContainer : MonoBehaviour
-{
-}
-
-public class UIButtonColor : UIWidgetContainer
-{
-}
-
 /// <summary>A button whose sprite (on the same object) shows its normal state's sprite name.</summary>
-public class UIButton : UIButtonColor
+public class UIButton : MonoBehaviour
 {
 	string mNormalSprite;
 	public string hoverSprite;

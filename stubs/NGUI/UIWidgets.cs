@@ -78,16 +78,12 @@ public class UIWidget : UIRect
 	}
 }
 
-public abstract class UIBasicSprite : UIWidget
-{
-}
-
-public class UISprite : UIBasicSprite
+public class UISprite : UIWidget
 {
 	public string spriteName { get; set; }
 }
 
-public class UITexture : UIBasicSprite
+public class UITexture : UIWidget
 {
 	public Texture mainTexture { get; set; }
 }
