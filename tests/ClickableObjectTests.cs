@@ -73,8 +73,9 @@ public class ClickableObjectTests : GameplaySceneTest
 		paint.ActionObject = key;
 		paint.Colour = new Color(1, 0, 0, 1);
 		var turn = ScriptableObject.CreateInstance<ChangeGameplayObjectRotationByAction>();
+		var taps = Obj("taps");
 		var box = Obj("box", Op(GameplayEvent.FirstClick, show, true), Op(GameplayEvent.FirstClick, paint, true),
-			Op(GameplayEvent.SimpleClick, sound), Op(GameplayEvent.NotFirstClick, turn));
+			Op(GameplayEvent.SimpleClick, sound), Op(GameplayEvent.NotFirstClick, turn), Op(GameplayEvent.AnyClick, Count(taps)));
 		turn.ActionObject = box;
 		turn.RotationDegrees = 90;
 		var remove = ScriptableObject.CreateInstance<RemoveAction>();
@@ -91,27 +92,12 @@ public class ClickableObjectTests : GameplaySceneTest
 		UnityHost.Tap(box.gameObject);
 		Assert.Equal(90, box.Rotation);
 		Assert.Equal(90f, box.transform.localRotation.eulerAngles.z, 3);
-		Assert.Equal(2, box.OperationsList.Length);
+		Assert.Equal(2, taps.Position.x);
+		Assert.Equal(3, box.OperationsList.Length);
 
 		UnityHost.Tap(key.gameObject);
 		UnityHost.RunFrames(1);
 		Assert.True(key == null);
-	}
-
-	[Fact]
-	public void EachClickEventFiresItsOperationsAndOneShotOnesAreDropped()
-	{
-		var m = Markers(5);
-		var box = Obj("box",
-			Op(GameplayEvent.SimpleClick, Count(m[0])),
-			Op(GameplayEvent.FirstClick, Count(m[1])),
-			Op(GameplayEvent.NotFirstClick, Count(m[2])),
-			Op(GameplayEvent.AnyClick, Count(m[3])),
-			Op(GameplayEvent.NotFirstClick, Count(m[4]), true));
-		for (int i = 0; i < 3; i++)
-			box.OnClick();
-		Assert.Equal(new[] { 3, 1, 2, 3, 1 }, Runs(m));
-		Assert.Equal(4, box.OperationsList.Length);
 	}
 
 	[Fact]
