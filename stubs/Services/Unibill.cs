@@ -27,7 +27,9 @@ public static class Unibiller
 
 	public static event Action<UnibillState> onBillerReady;
 	public static event Action<bool> onTransactionsRestored;
-	public static event Action<PurchasableItem> onPurchaseCancelled; // no store dialog here: never raised
+#pragma warning disable CS0414 // no store dialog here: never raised
+	public static event Action<PurchasableItem> onPurchaseCancelled;
+#pragma warning restore CS0414
 	public static event Action<PurchasableItem> onPurchaseFailed;
 	public static event Action<PurchaseEvent> onPurchaseCompleteEvent;
 
