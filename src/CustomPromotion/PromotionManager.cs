@@ -2,7 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Net.Http;
-using System.Threading.Tasks;
+using System.Threading;
 using System.Xml;
 using UnityEngine;
 
@@ -42,16 +42,18 @@ namespace CustomPromotion
             }
 
             var url = SettingsSystem.ApplicationSettings.Get<EscapeEngine.CustomPromotionSettings>().XmlURL;
-            Task.Run(() => Fetch(url));
+            var worker = new Thread(() => Fetch(url));
+            worker.IsBackground = true;
+            worker.Start();
         }
 
-        private static async Task Fetch(string url)
+        private static void Fetch(string url)
         {
             try
             {
                 using (var client = new HttpClient())
                 {
-                    var text = await client.GetStringAsync(url);
+                    var text = new StreamReader(new MemoryStream(Get(client, url))).ReadToEnd();
                     var info = Utilities.GetDictionaryFromXml(text);
                     var features = new FeatureInfo[_types.Length];
                     var images = new byte[_types.Length][];
@@ -59,7 +61,7 @@ namespace CustomPromotion
                     {
                         features[i] = new FeatureInfo();
                         features[i].SetInfoForType(_types[i], info);
-                        images[i] = await client.GetByteArrayAsync(features[i].ImageUrl);
+                        images[i] = Get(client, features[i].ImageUrl);
                     }
                     _mainLoopActions.Enqueue(() => Apply(text, features, images));
                 }
@@ -67,6 +69,20 @@ namespace CustomPromotion
             catch (Exception e)
             {
                 Utilities.Warning("promotion not loaded: " + e.Message);
+            }
+        }
+
+        /// <summary>
+        /// Throws for an answer other than success, as for a failed connection.
+        /// </summary>
+        private static byte[] Get(HttpClient client, string url)
+        {
+            using (var response = client.Send(new HttpRequestMessage(HttpMethod.Get, url)))
+            {
+                response.EnsureSuccessStatusCode();
+                var bytes = new MemoryStream();
+                response.Content.ReadAsStream().CopyTo(bytes);
+                return bytes.ToArray();
             }
         }
 
@@ -91,9 +107,12 @@ namespace CustomPromotion
             xml.PrependChild(xml.CreateXmlDeclaration("1.0", "utf-8", null));
             Utilities.SaveXml(xml, Path.Combine(Application.persistentDataPath, Constants.XmlFileName));
 
-            OnReceivedMainFeatureInfoEvent?.Invoke(features[0]);
-            OnReceivedMoreGamesFirstFeatureInfoEvent?.Invoke(features[1]);
-            OnReceivedMoreGamesSecondFeatureInfoEvent?.Invoke(features[2]);
+            if (OnReceivedMainFeatureInfoEvent != null)
+                OnReceivedMainFeatureInfoEvent(features[0]);
+            if (OnReceivedMoreGamesFirstFeatureInfoEvent != null)
+                OnReceivedMoreGamesFirstFeatureInfoEvent(features[1]);
+            if (OnReceivedMoreGamesSecondFeatureInfoEvent != null)
+                OnReceivedMoreGamesSecondFeatureInfoEvent(features[2]);
         }
 
         private class Runner : MonoBehaviour

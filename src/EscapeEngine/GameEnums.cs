@@ -84,13 +84,3 @@ public enum Platforms
 {
 	Android
 }
-
-namespace CustomPromotion
-{
-	public enum FeatureType
-	{
-		MainMenuFeature,
-		MoreGamesFirstFeature,
-		MoreGamesSecondFeature
-	}
-}

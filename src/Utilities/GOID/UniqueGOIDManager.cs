@@ -47,8 +47,8 @@ namespace Utilities.GOID
 
 			if (index != -1)
 			{
-				// If a later entry has the same ID, obj's own entry is removed and a fresh ID is issued
-				// for obj.
+				// If a later entry has the same ID, obj's own entry is removed and a fresh ID is
+				// issued for obj.
 				var last = idIDContainderList.FindLastIndex((el => el.ID == id));
 				if (index != last)
 				{

@@ -1,0 +1,9 @@
+namespace CustomPromotion
+{
+    public enum FeatureType
+    {
+        MainMenuFeature,
+        MoreGamesFirstFeature,
+        MoreGamesSecondFeature
+    }
+}
