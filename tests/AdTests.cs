@@ -4,7 +4,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 16: the banner, interstitial and video ad requests, and the layouts that follow OnAdChanged.
+/// Job 16: the banner and interstitial requests, and the layouts that follow OnAdChanged (the video
+/// ads' set-up is tested with the game's start, in StartGameTests).
 /// </summary>
 public class AdTests : GameTest
 {
@@ -13,7 +14,6 @@ public class AdTests : GameTest
 	{
 		string log = CaptureLog(() => Make<StartGameInitializerObject>());
 		Assert.Contains("MoPub createBanner mopub_banner_key BottomCenter", log);
-		Assert.Contains("AdColony Configure 1.0 adcolony_app_id zones: adcolony_zone_id", log);
 
 		UISprite banner = Make<UISprite>("AdBanner");
 		GameObject panel = new GameObject("AdPanel");
@@ -46,7 +46,7 @@ public class AdTests : GameTest
 	[Theory]
 	[InlineData(true)]
 	[InlineData(false)]
-	public void AdsAreRequestedOnlyWhileTheyAreOn(bool adsOn)
+	public void InterstitialIsRequestedOnlyWhileAdsAreOn(bool adsOn)
 	{
 		SettingsSystem.UserSettings.Set(new UserPrefs { IsAdEnable = adsOn });
 		int failed = 0;
@@ -59,10 +59,8 @@ public class AdTests : GameTest
 				Make<StartGameInitializerObject>();
 				MoPubController.ShowInterstitialAd();
 			});
-			Assert.Equal(adsOn, log.Contains("MoPub createBanner"));
 			Assert.Equal(adsOn, log.Contains("MoPub requestInterstitalAd mopub_interstitial_key"));
 			Assert.Equal(adsOn ? 1 : 0, failed);
-			Assert.Equal(adsOn ? "adcolony_zone_id" : null, GameManager.Instance.videoAdHelper.GetZoneID());
 		}
 		finally
 		{

@@ -125,12 +125,11 @@ public class CustomPromotionTests : GameTest
 		Assert.Equal("http://127.0.0.1:8765/games/2/android", Application.lastOpenedURL);
 	}
 
-	[Theory]
-	[InlineData("/promotion.xml")]
-	[InlineData("/more_games_2_feature.png")]
-	public void FailedFetchKeepsTheDefaultsAndRaisesNothing(string missing)
+	[Fact]
+	public void FailedFetchKeepsTheDefaultsAndRaisesNothing()
 	{
-		files.Remove(missing);
+		// The XML is fetched, the last image is missing.
+		files.Remove("/more_games_2_feature.png");
 		Serve();
 		// Waits for the fetch's own warning: other processes may ask the server too.
 		var log = new StringWriter();

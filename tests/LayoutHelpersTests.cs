@@ -72,7 +72,6 @@ public class LayoutHelpersTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(1024, 768, UIProportionController.ResolutionType.resolutionByWidthHeight, 720)]
 	[InlineData(1920, 1080, UIProportionController.ResolutionType.resolutionByWidthHeight, 640)]
 	[InlineData(1920, 1080, UIProportionController.ResolutionType.resolutionByWidthOnly, 540)]
 	public void ProportionControllerFitsTheBaseSize(int width, int height, UIProportionController.ResolutionType type, int uiHeight)

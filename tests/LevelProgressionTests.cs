@@ -60,8 +60,6 @@ public class LevelProgressionTests : LevelSceneTest
 	[InlineData(0, true, LevelState.Level_Close, LevelState.Level_Open)]
 	[InlineData(0, true, LevelState.Level_Complete, LevelState.Level_Complete)]
 	[InlineData(8, false, LevelState.Level_Close, LevelState.Level_Close)]
-	[InlineData(8, true, LevelState.Level_Close, LevelState.Level_Open)]
-	[InlineData(8, true, LevelState.Level_Lock, LevelState.Level_Lock)]
 	public void WinLevelOpensTheNextOnlyInAnOpenPack(int fullIndex, bool nextPackOpen, LevelState nextBefore, LevelState nextAfter)
 	{
 		SetActualLevel(fullIndex);

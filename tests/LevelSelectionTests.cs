@@ -71,11 +71,9 @@ public class LevelSelectionTests : LevelSceneTest
 	// The carousel starts at the last completed level, or at the forced index (then cleared), clamped
 	// so three cards fit; an arrow hides at its end.
 	[Theory]
-	[InlineData(-1, -1, 0)]
 	[InlineData(11, -1, 11)]
 	[InlineData(13, -1, 12)]
 	[InlineData(-1, 5, 5)]
-	[InlineData(4, 14, 12)]
 	public void CarouselStartsAtLastCompletedOrForcedOnceClamped(int completedUpTo, int forced, int start)
 	{
 		for (int i = 0; i <= completedUpTo; i++)

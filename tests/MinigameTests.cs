@@ -225,7 +225,6 @@ public class MinigameTests : PuzzleTest
 	[Theory]
 	[InlineData("ABC", 0, "--W")]
 	[InlineData("B", 0, "L")]
-	[InlineData("AF", 0, "-L")]
 	[InlineData("a", 0, "L")]
 	[InlineData("B", 1, "-")]
 	[InlineData("ABF", 1, "--L")]

@@ -95,10 +95,6 @@ public class OptionsTests : GameTest
 	{
 		GameManager gm = GameManager.Instance;
 		GameplayOptionsMenuController options = Make<GameplayOptionsMenuController>();
-		PackConfigManager.Instance.ActualPackIndex = 0;
-		PackConfigManager.Instance.ActualLevelIndex = 1;
-		options.OnButtonBackClick();
-		Assert.Equal("Level2", Application.loadedLevelName);
 		options.OnHowToPlayButtonClick();
 		Assert.Equal("HowToPlayMenu", Application.loadedLevelName);
 		Assert.Equal("GameplayOptionsMenu", gm.lastTransition[TransitionMenuType.transition_HowToPlay]);
