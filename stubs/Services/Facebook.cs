@@ -24,8 +24,9 @@ public static class FB
 
 	public static void Login(string scope = "", FacebookDelegate callback = null)
 	{
-		IsLoggedIn = OfflineError() == null;
-		callback?.Invoke(new FBResult(OfflineError()));
+		string error = OfflineError();
+		IsLoggedIn = error == null;
+		callback?.Invoke(new FBResult(error));
 	}
 
 	public static void Feed(string toId = "", string link = "", string linkName = "", string linkCaption = "", string linkDescription = "",
