@@ -18,6 +18,10 @@ public class LoadCustomPromo : MonoBehaviour
 	/// </summary>
 	void Start()
     {
+        // Shows the default info at once, before the handler is subscribed, since the handler
+        // unsubscribes from all three events.
+        SetupDefaultInfo();
+
         switch (type)
         {
             case CustomPromotion.FeatureType.MainMenuFeature:
@@ -35,10 +39,6 @@ public class LoadCustomPromo : MonoBehaviour
             default:
                 break;
         }
-
-        // Shows the default info at once; this call also runs the handler, which unsubscribes from
-        // all three events.
-        SetupDefaultInfo();
 	}
 
     void SetupDefaultInfo()
@@ -48,7 +48,7 @@ public class LoadCustomPromo : MonoBehaviour
     }
 
     /// <summary>
-    /// Detaches from every feature event, so the first info delivered is the only one applied.
+    /// Detaches from every feature event, so only the first info the manager delivers is applied.
     /// </summary>
     void FearureLoaded(FeatureInfo info)
     {

@@ -115,6 +115,7 @@ public class CustomPromotionTests : GameTest
 		RunUntil(() => received != null);
 		Assert.Equal("Now try our second puzzle game", received.Text);
 		Assert.Equal(4, received.Image.height);
+		AssertShows(menu, "Even more escape rooms are on the way!", 2);
 
 		// The saved copy is shown from then on, each feature with its own text, image and link.
 		AssertShows(Promo(FeatureType.MainMenuFeature), "Even more escape rooms are on the way!", 2);

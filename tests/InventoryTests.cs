@@ -160,6 +160,8 @@ public class InventoryTests : PuzzleTest
 			}), rope),
 			Op(GameplayEvent.ClickWithInventoryObject, Act<RemoveObjectFromInventory>(a => a.ActionObject = rope), rope));
 		var cells = Panel();
+		// The level starts again with the same scene objects.
+		Inventory.Instance.Reinit();
 		Inventory.Instance.AddObject(rope);
 		Inventory.Instance.AddObject(hook);
 
@@ -186,6 +188,7 @@ public class InventoryTests : PuzzleTest
 		{
 			foreach (var item in new[] { a, b, c })
 				Inventory.Instance.AddObject(item);
+			Inventory.Instance.RemoveObject(c);
 		});
 
 		// 540 units shared by 2 cells, plus one; the panel is half the 640 design height.

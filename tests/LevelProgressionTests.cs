@@ -75,13 +75,13 @@ public class LevelProgressionTests : LevelSceneTest
 	// The level's end: the next level, the lock-pack menu, the win-game menu, or back to StartMenu;
 	// a named level loads only if open or complete. The loading screen shows only when a level loads.
 	[Theory]
-	[InlineData("[Next Level]", 8, false, null, "LockNextLevelMenu,Background")]
+	[InlineData("[Next Level]", 8, false, null, "LockNextLevelMenu")]
 	[InlineData("[Next Level]", 8, true, "StartMenu", "")]
-	[InlineData("[Next Level]", 14, true, null, "WinGameMenu,Background")]
-	[InlineData("[Win all Game]", 0, false, null, "WinGameMenu,Background")]
+	[InlineData("[Next Level]", 14, true, null, "WinGameMenu")]
+	[InlineData("[Win all Game]", 0, false, null, "WinGameMenu")]
 	[InlineData("Level1", 0, false, "Level1", "")]
 	[InlineData("Level3", 0, false, "StartMenu", "")]
-	[InlineData("Level10", 0, false, null, "LockNextLevelMenu,Background")]
+	[InlineData("Level10", 0, false, null, "LockNextLevelMenu")]
 	public void LevelEndGoesWhereItsTargetAllows(string target, int fullIndex, bool packsOpen, string scene, string shown)
 	{
 		new GameObject("Camera", typeof(Camera));

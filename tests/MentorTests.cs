@@ -88,6 +88,13 @@ public class MentorTests : PuzzleTest
 		Assert.Equal("Again", rightText.text);
 		Assert.True(lockScreen.IsActive);
 		Assert.True(rightButton.GetComponent<BoxCollider>().enabled);
+
+		// The hidden mentor comes back with a new text.
+		Act<HideMentor>().Invoke();
+		MentorController.ShowGameMentor("Back");
+		Assert.True(mentor.activeSelf);
+		Assert.True(right.activeSelf);
+		Assert.Equal("Back", rightText.text);
 	}
 
 	[Fact]

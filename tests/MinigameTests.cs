@@ -228,6 +228,7 @@ public class MinigameTests : PuzzleTest
 	[InlineData("a", 0, "L")]
 	[InlineData("B", 1, "-")]
 	[InlineData("ABF", 1, "--L")]
+	[InlineData("AFBC", 1, "---W")]
 	public void SequenceStateRuleWantsTheBlocksInOrder(string events, int skip, string expected)
 	{
 		var objects = "ABCF".Select(c => Make<GameplayObject>(c.ToString())).ToArray();

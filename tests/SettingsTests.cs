@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Xml.Serialization;
 using EscapeEngine;
 using EscapeEngine.UILogic;
 using SettingsSystem;
@@ -37,6 +38,36 @@ public class SettingsTests : GameTest
 		ClearCache(typeof(UserSettings));
 		string log = CaptureLog(() => Assert.Throws<KeyNotFoundException>(() => UserSettings.Get<UserPrefs>()));
 		Assert.Contains("LogError", log);
+	}
+
+	[Fact]
+	public void PacksWithNoLevelsAndNoPacksAtAllAreSavedAndReadBack()
+	{
+		UserSettings.Get<GamePacks>();
+		File.WriteAllText(Path.Combine(Application.persistentDataPath, "UserSettings", "PackConfig.xml"),
+			"<Packs><Pack packNameKey=\"a\" isPackOpen=\"True\"><PackLevelsList></PackLevelsList></Pack>" +
+			"<Pack packNameKey=\"b\" isPackOpen=\"False\"><PackLevelsList></PackLevelsList></Pack></Packs>");
+		ClearCache(typeof(UserSettings));
+		UserSettings.Set(UserSettings.Get<GamePacks>());
+		ClearCache(typeof(UserSettings));
+		List<GamePack> packs = UserSettings.Get<GamePacks>().Packs;
+		Assert.Equal(new[] { "a", "b" }, packs.ConvertAll(p => p.PackName));
+		Assert.Equal(0, packs[1].GetLevelsCount());
+
+		UserSettings.Set(new GamePacks { Packs = new List<GamePack>() });
+		ClearCache(typeof(UserSettings));
+		Assert.Empty(UserSettings.Get<GamePacks>().Packs);
+	}
+
+	[Fact]
+	public void FontSizesAreWrittenInTheFormTheyAreReadIn()
+	{
+		var serializer = new XmlSerializer(typeof(FontConfig));
+		var text = new StringWriter();
+		serializer.Serialize(text, ApplicationSettings.Get<FontConfig>());
+		var again = new StringWriter();
+		serializer.Serialize(again, serializer.Deserialize(new StringReader(text.ToString())));
+		Assert.Equal(text.ToString(), again.ToString());
 	}
 
 	[Theory]

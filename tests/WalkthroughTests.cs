@@ -102,6 +102,15 @@ public class WalkthroughTests : GameTest
 	}
 
 	[Fact]
+	public void WithNoAdControllerTheInterstitialIsShownInstead()
+	{
+		UnityHost.RunFrames(1);
+		string log = CaptureLog(() => Object.Destroy(new GameObject("WatchVideo", typeof(WatchVideoController))));
+		Assert.Contains("MoPub requestInterstitalAd", log);
+		Assert.DoesNotContain("LogError", log);
+	}
+
+	[Fact]
 	public void OfflineCardAndHelpShowTheInternetError()
 	{
 		Application.internetReachability = NetworkReachability.NotReachable;

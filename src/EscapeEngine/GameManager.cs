@@ -166,8 +166,7 @@ public sealed class GameManager : MonoSingleton<GameManager>
 
 		MonoSingleton<ReachabilityManager>.Instance.Update();
 
-		// The banner is shown here whatever IsAdEnable holds; only the bIsAdsEnabled setter hides
-		// it.
+		// ShowBanner does nothing while ads are off.
 		MoPubController.ShowBanner();
 
 		videoAdHelper =  new VideoAdHelper();

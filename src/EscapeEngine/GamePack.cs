@@ -98,6 +98,7 @@ namespace EscapeEngine {
             // Skips ahead to the level list, then consumes its start tag so the loop begins at the
             // first Level.
             reader.ReadToFollowing("PackLevelsList");
+            bool isEmptyList = reader.IsEmptyElement;
             reader.ReadStartElement();
 
             levelList = new List<GameLevel>();
@@ -110,9 +111,11 @@ namespace EscapeEngine {
                 levelList.Add((GameLevel)serializerLevel.Deserialize(reader));
             }
 
-            // The first call closes PackLevelsList and the second closes Pack. This leaves the
-            // reader just past this pack for the caller's loop.
-            reader.ReadEndElement();
+            // The first call closes PackLevelsList, which an empty list has no closing tag for, and
+            // the second closes Pack. This leaves the reader just past this pack for the caller's
+            // loop.
+            if (!isEmptyList)
+                reader.ReadEndElement();
             reader.ReadEndElement();
         }
 

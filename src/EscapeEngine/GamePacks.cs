@@ -21,9 +21,13 @@ namespace EscapeEngine {
         public void ReadXml(XmlReader reader) {
 
             // Consumes the Packs start tag. Each child is then read as a Pack until the closing
-            // tag, which is consumed at the end.
+            // tag, which is consumed at the end. An empty Packs element has no closing tag.
+            bool isEmpty = reader.IsEmptyElement;
             reader.ReadStartElement();
             Packs = new List<GamePack>();
+            if (isEmpty) {
+                return;
+            }
 
             XmlSerializer serializerPack = new XmlSerializer(typeof(GamePack));
             while (reader.NodeType != XmlNodeType.EndElement) {

@@ -54,8 +54,10 @@ namespace EscapeEngine
 			// handlers.
 			_inventoryObjects = new List<InventoryObject>( ( InventoryObject[] )UnityEngine.Object.FindObjectsOfTypeAll( typeof( InventoryObject ) ) );
 			foreach( var io in _inventoryObjects ) {
-				// Calling Reinit again without unsubscribing adds the handlers twice.
+				// Removing first keeps a repeated Reinit from adding the handlers twice.
+				io.SelectionChanged -= ItemSelectionChanged;
 				io.SelectionChanged += ItemSelectionChanged;
+				io.Removing -= ItemRemoving;
 				io.Removing += ItemRemoving;
 			}
 		}

@@ -64,6 +64,9 @@ namespace EscapeEngine
 
             var bigButtonSerializer = new XmlSerializer(typeof(BigButtonConfig));
             bigButtonConfig = (BigButtonConfig)bigButtonSerializer.Deserialize(reader);
+
+            // Closes this Language element, so the caller's loop starts on the next one.
+            reader.ReadEndElement();
         }
 
         public void WriteXml(XmlWriter writer)
@@ -82,8 +85,6 @@ namespace EscapeEngine
 
             var bigButtonSerializer = new XmlSerializer(typeof(BigButtonConfig));
             bigButtonSerializer.Serialize(writer, bigButtonConfig);
-
-            writer.WriteEndElement();
         }
     }
 }

@@ -131,7 +131,6 @@ namespace EscapeEngine {
         ShowInstructionText(instructionText);
         return;
       }
-      _isMentorActive = true;
       
       ShowMentor ();
       
@@ -176,10 +175,11 @@ namespace EscapeEngine {
         if(textPartIndex != 0) {
           MonoSingleton<GameManager>.Instance.AudioManager.PlaySound("Tap the screen");
         }      
-        // On the last step the continue button and lock screen are turned off, so no more taps
-        // advance the text.
+        // On the last step the continue button, its label and the lock screen are turned off, so
+        // no more taps advance the text.
         if (textPartIndex == _instructions.Length - 1) {
           continueButton.Deactivate ();
+          continueLabel.Deactivate ();
           lockScreen.Deactivate();
           // The hider is shown at most once for this controller's lifetime, because the flag is
           // never reset.

@@ -150,7 +150,8 @@ namespace EscapeEngine
 
         void OnDestroy()
         {
-            Go.killAllTweensWithTarget(this);
+            // The fade tweens target the audio source.
+            Go.killAllTweensWithTarget(audio);
         }
     }
 }

@@ -113,6 +113,7 @@ namespace SettingsSystem
                 }
                 catch (Exception e)
                 {
+                    Debug.LogException(e);
                     return false;
                 }
                 finally

@@ -97,13 +97,13 @@ namespace EscapeEngine.UILogic
         }
 
         /// <summary>
-        /// MakeTransition turns the background back on if it is inactive, so passing false does not
-        /// keep it hidden.
+        /// The background is set after MakeTransition, which turns it on if it is inactive, so
+        /// passing false keeps it hidden.
         /// </summary>
         public void OpenMenu(String startPanelMenu, bool showStandardBackground)
         {
-            NGUITools.SetActive(backgroundPanel.gameObject, showStandardBackground);
             MakeTransition(startPanelMenu);
+            NGUITools.SetActive(backgroundPanel.gameObject, showStandardBackground);
         }
 
         public void CloseMenu()

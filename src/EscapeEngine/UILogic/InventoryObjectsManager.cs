@@ -96,12 +96,17 @@ namespace EscapeEngine.UILogic
 		}
 		
 		/// <summary>
-		/// Handlers are removed so the inventory does not call into a destroyed manager.
+		/// Handlers are removed so the inventory and its items do not call into a destroyed manager.
 		/// </summary>
 		private void OnDestroy() {
 			_inventory.AddedObject -= AddedObjectToInventory;
 			_inventory.RemovedObject -= RemovedObjectFromInventory;
 			if(cellList!=null) {
+				for(int i=0; i<cellList.Count; i++) {
+					if(cellList[i].GetObjectFromCell()!=null) {
+						cellList[i].GetObjectFromCell().SelectionChanged -= SelectObjectInInventory;
+					}
+				}
 				cellList.Clear();
 			}
 		}
@@ -160,7 +165,10 @@ namespace EscapeEngine.UILogic
 		/// <returns>The index of cell with current object.</returns>
 		/// <param name="item">Inventory item.</param>
 		public int GetCellIndexWithCurrentObject(InventoryObject item) {
-			// Requires cellList to be built; returns -1 when the item is in no cell.
+			// Returns -1 when the cells are not built yet or the item is in no cell.
+			if(cellList==null) {
+				return -1;
+			}
 			for(int i=0; i<cellList.Count; i++) {
 				if(cellList[i].GetObjectFromCell()==item) {
 					return i;

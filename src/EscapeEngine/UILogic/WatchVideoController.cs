@@ -54,9 +54,13 @@ namespace EscapeEngine.UILogic
             }
             // Every way an ad can end (closed, dismissed, clicked, failed) leads to StopShowAd,
             // which opens the walkthrough.
-            videoController.Init();
-            videoController.OnAdUnavailableEvent += OnVideoAdUnavailable; 
-            videoController.OnAdClosedEvent += StopShowAd;
+            // With no ad controller assigned, ShowVideoAdIfNeed falls back to the interstitial.
+            if (videoController != null)
+            {
+                videoController.Init();
+                videoController.OnAdUnavailableEvent += OnVideoAdUnavailable; 
+                videoController.OnAdClosedEvent += StopShowAd;
+            }
 
             MoPubController.OnInterstitialDismissedEvent += StopShowAd;
             MoPubController.OnInterstitialClickedEvent += StopShowAd;
@@ -76,9 +80,12 @@ namespace EscapeEngine.UILogic
 			// A new delegate for the same method still removes the earlier subscription, because
 			// delegate equality compares target and method.
 			ELVEVIO_YouTube.VideoPlaybackEvent -= new ELVEVIO_VideoStoppedDel(OnWalkthroughVideoStop);
-            videoController.OnAdUnavailableEvent -= OnVideoAdUnavailable; 
-			videoController.OnAdClosedEvent -= StopShowAd;
-            videoController.Clean();
+            if (videoController != null)
+            {
+                videoController.OnAdUnavailableEvent -= OnVideoAdUnavailable; 
+                videoController.OnAdClosedEvent -= StopShowAd;
+                videoController.Clean();
+            }
             MoPubController.OnInterstitialDismissedEvent -= StopShowAd;
             MoPubController.OnInterstitialClickedEvent -= StopShowAd;
             MoPubController.OnInterstitialFailedEvent -= StopShowAd;
@@ -228,9 +235,8 @@ namespace EscapeEngine.UILogic
         }
         void Update()
         {
-            // The Escape key leaves this screen on any platform, checked while held rather than on
-            // press.
-            if (Input.GetKey(KeyCode.Escape))
+            // The Escape key leaves this screen on any platform, once per press.
+            if (Input.GetKeyDown(KeyCode.Escape))
             {
                 Debug.Log("Back button");
                 ReturnToLastMenu();

@@ -143,6 +143,8 @@ namespace Toolbox.CameraTools {
 
             RenderTexture.active = null;
             RenderTexture.ReleaseTemporary( backTexture );
+            UnityEngine.Object.Destroy( blurMatVert );
+            UnityEngine.Object.Destroy( blurMatHoris );
 
             // Called synchronously, after the read-back.
             if (completionHandler != null) {

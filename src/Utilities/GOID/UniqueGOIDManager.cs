@@ -47,12 +47,12 @@ namespace Utilities.GOID
 
 			if (index != -1)
 			{
-				// If a later entry has the same ID, obj's own entry is removed and a fresh ID is
+				// If a later entry has the same ID, obj's own entries are removed and a fresh ID is
 				// issued for obj.
 				var last = idIDContainderList.FindLastIndex((el => el.ID == id));
 				if (index != last)
 				{
-					idIDContainderList.RemoveAt(index);
+					idIDContainderList.RemoveAll(el => el.Object == obj);
 					id=-1;
 					
 					Debug.Log(string.Format("duplicate found for obj {0}", obj));

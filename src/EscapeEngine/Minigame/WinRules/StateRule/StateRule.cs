@@ -120,11 +120,10 @@ namespace EscapeEngine.Minigame.WinRules.StateRule
             }
             else
             {
-                // After any tolerated wrong event, every later event, even one in order, counts as
-                // another wrong event. For example, with skip 2, 3 blocks and index 1, the first
-                // wrong event makes the count 1 (1 + 1 < 3). The next event makes it 2, and 2 + 1
-                // = 3 loses.
-                if (firstFailEvent > 0)
+                // After a tolerated wrong event, a later event out of order counts as another wrong
+                // event. For example, with skip 2, 3 blocks and index 1, the first wrong event makes
+                // the count 1 (1 + 1 < 3). The next wrong one makes it 2, and 2 + 1 = 3 loses.
+                if (firstFailEvent > 0 && this.nextCheckIndex != index)
                 {
                     if (skipFirstFailEvent > firstFailEvent)
                     {
@@ -137,8 +136,7 @@ namespace EscapeEngine.Minigame.WinRules.StateRule
                 }
                 else
                 {
-                    // In order and with no wrong event: index is nextCheckIndex here, so it is
-                    // within range.
+                    // In order: index is nextCheckIndex here, so it is within range.
                     var block = StateBlocks[index];
                     if (block.isActive != block.gameplayObject.IsActive || block.isVisible != block.gameplayObject.IsVisible)
                     {
