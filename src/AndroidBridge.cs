@@ -8,9 +8,9 @@ public class AndroidBridge : MonoBehaviour
 	public static bool AndroidSDKVersionCanPlayYoutube()
 	{
 #if UNITY_ANDROID && !UNITY_EDITOR
-			using (AndroidJavaClass javaClnss = new AndroidJavaClass("com.android.custom.AndroidNativeBridge"))
+			using (AndroidJavaClass javaClass = new AndroidJavaClass("com.android.custom.AndroidNativeBridge"))
 			{
-				return javaClnss.CallStatic<bool>("IsAndroidSDKVersionCanPlayYoutube");
+				return javaClass.CallStatic<bool>("IsAndroidSDKVersionCanPlayYoutube");
 			}
 #else
 		return false;

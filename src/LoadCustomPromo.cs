@@ -25,16 +25,16 @@ public class LoadCustomPromo : MonoBehaviour
         switch (type)
         {
             case CustomPromotion.FeatureType.MainMenuFeature:
-                PromotionManager.OnReceivedMainFeatureInfoEvent -= FearureLoaded;
-                PromotionManager.OnReceivedMainFeatureInfoEvent += FearureLoaded;
+                PromotionManager.OnReceivedMainFeatureInfoEvent -= FeatureLoaded;
+                PromotionManager.OnReceivedMainFeatureInfoEvent += FeatureLoaded;
                 break;
             case CustomPromotion.FeatureType.MoreGamesFirstFeature:
-                PromotionManager.OnReceivedMoreGamesFirstFeatureInfoEvent -= FearureLoaded;
-                PromotionManager.OnReceivedMoreGamesFirstFeatureInfoEvent += FearureLoaded;
+                PromotionManager.OnReceivedMoreGamesFirstFeatureInfoEvent -= FeatureLoaded;
+                PromotionManager.OnReceivedMoreGamesFirstFeatureInfoEvent += FeatureLoaded;
                 break;
             case CustomPromotion.FeatureType.MoreGamesSecondFeature:
-                PromotionManager.OnReceivedMoreGamesSecondFeatureInfoEvent -= FearureLoaded;
-                PromotionManager.OnReceivedMoreGamesSecondFeatureInfoEvent += FearureLoaded;
+                PromotionManager.OnReceivedMoreGamesSecondFeatureInfoEvent -= FeatureLoaded;
+                PromotionManager.OnReceivedMoreGamesSecondFeatureInfoEvent += FeatureLoaded;
                 break;
             default:
                 break;
@@ -44,17 +44,17 @@ public class LoadCustomPromo : MonoBehaviour
     void SetupDefaultInfo()
     {
         _info = PromotionManager.GetDefaultInfoForFeature(type);
-        FearureLoaded(_info);
+        FeatureLoaded(_info);
     }
 
     /// <summary>
     /// Detaches from every feature event, so only the first info the manager delivers is applied.
     /// </summary>
-    void FearureLoaded(FeatureInfo info)
+    void FeatureLoaded(FeatureInfo info)
     {
-        PromotionManager.OnReceivedMainFeatureInfoEvent -= FearureLoaded;
-        PromotionManager.OnReceivedMoreGamesFirstFeatureInfoEvent -= FearureLoaded;
-        PromotionManager.OnReceivedMoreGamesSecondFeatureInfoEvent -= FearureLoaded;
+        PromotionManager.OnReceivedMainFeatureInfoEvent -= FeatureLoaded;
+        PromotionManager.OnReceivedMoreGamesFirstFeatureInfoEvent -= FeatureLoaded;
+        PromotionManager.OnReceivedMoreGamesSecondFeatureInfoEvent -= FeatureLoaded;
 
         _info = info;
         texture.mainTexture = info.Image;

@@ -27,7 +27,7 @@ public class TweenFlowGUI : BaseDemoGUI
 
 
 		// keep track of our own start time for each tween inserted into the Flow
-		float duration = 0;
+		float startTime = 0;
 
 		// Start times step by 0.25 s while each tween lasts 0.5 s per iteration, so neighbours
 		// overlap. Three cubes start at 0, 0.25 and 0.5 s.
@@ -35,10 +35,10 @@ public class TweenFlowGUI : BaseDemoGUI
 		{
 			// create our GoTween instance so we can insert into our Flow later
 			var tween = new GoTween( cube, 0.5f, tweenConfig );
-			flow.insert( duration, tween );
+			flow.insert( startTime, tween );
 
 			// the tweens overlap so use a short offset
-			duration += 0.25f;
+			startTime += 0.25f;
 		}
 
 

@@ -51,8 +51,8 @@ public class UIProportionController : MonoBehaviour {
 		if ((float)Screen.width/ (float)Screen.height < baseWidth/ baseHeight)
 		{
 			// Wider screens keep the fixed base height of 640.
-			float widthByR = (float)Screen.height/ (float)Screen.width * baseWidth;
-			root.manualHeight = (int)widthByR;	
+			float heightByRatio = (float)Screen.height/ (float)Screen.width * baseWidth;
+			root.manualHeight = (int)heightByRatio;	
 		}
 		
 		
@@ -62,8 +62,8 @@ public class UIProportionController : MonoBehaviour {
 	{
 		
 		// The height always follows the screen ratio, so the base width fills the screen exactly.
-		float widthByR = (float)Screen.height/ (float)Screen.width * baseWidth;
-		root.manualHeight = (int)widthByR;
+		float heightByRatio = (float)Screen.height/ (float)Screen.width * baseWidth;
+		root.manualHeight = (int)heightByRatio;
 	}
 
 }

@@ -158,7 +158,7 @@ namespace EscapeEngine
         /// </summary>
         protected void ProcessOperations(InventoryObject selectedInventoryObject)
         {
-            bool seccess = false;
+            bool itemUsed = false;
             for (int i = 0; i < operationsList.Count; i++)
             {
                 GameplayOperation operation = operationsList[i];
@@ -166,7 +166,7 @@ namespace EscapeEngine
                 if (operation.GameEvent == GameplayEvent.ClickWithInventoryObject &&
                     operation.HoldingInventoryObject == selectedInventoryObject)
                 {
-                    seccess = true;
+                    itemUsed = true;
                     operation.GameAction.Invoke();
                 }
                 else if (operation.GameEvent == GameplayEvent.AnyClick)
@@ -201,7 +201,7 @@ namespace EscapeEngine
                     selectedInventoryObject.IsSelected = false;
                 }
 
-                if (!this.Equals(null) && !seccess)
+                if (!this.Equals(null) && !itemUsed)
                 {
                     (this as InventoryObject).IsSelected = true;
                 }
@@ -210,12 +210,12 @@ namespace EscapeEngine
 
         public List<int> GetOperationsIDs()
         {
-            List<int> tmpList = new List<int>();
+            List<int> operationIds = new List<int>();
             for (int i = 0; i < operationsList.Count; i++)
             {
-                tmpList.Add(operationsList[i].GameAction.ID.ID);
+                operationIds.Add(operationsList[i].GameAction.ID.ID);
             }
-            return tmpList;
+            return operationIds;
         }
 
         /// <summary>
@@ -224,18 +224,18 @@ namespace EscapeEngine
         /// </summary>
         protected internal void RemoveFinishedOperations(List<int> IDs)
         {
-            List<GameplayOperation> tmpList = new List<GameplayOperation>();
+            List<GameplayOperation> operationsToRemove = new List<GameplayOperation>();
             for (int i = 0; i < operationsList.Count; i++)
             {
                 if (!IDs.Contains(operationsList[i].GameAction.ID.ID))
                 {
-                    tmpList.Add(operationsList[i]);
+                    operationsToRemove.Add(operationsList[i]);
                 }
             }
-            while (tmpList.Count > 0)
+            while (operationsToRemove.Count > 0)
             {
-                operationsList.Remove(tmpList[0]);
-                tmpList.RemoveAt(0);
+                operationsList.Remove(operationsToRemove[0]);
+                operationsToRemove.RemoveAt(0);
             }
         }
 

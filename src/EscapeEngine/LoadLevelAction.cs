@@ -10,7 +10,7 @@ namespace EscapeEngine
 		[SerializeField]
 		public string LevelName;
 
-		private GameObject loadScreenPrefab;
+		private GameObject loadScreen;
 
 		public override void Invoke()
 		{
@@ -34,7 +34,7 @@ namespace EscapeEngine
 		{
 			// Created before any branch because every handler calls SetActive on it. It is shown
 			// only when a named scene is loaded directly and hidden on every other path.
-			loadScreenPrefab = Object.Instantiate(Resources.Load(GameConstants.LoadingPrefabName, typeof(GameObject))) as GameObject;
+			loadScreen = Object.Instantiate(Resources.Load(GameConstants.LoadingPrefabName, typeof(GameObject))) as GameObject;
 			// Bracketed names are markers, not scene names.
 			if (LevelName.Equals("[Win all Game]"))
 			{
@@ -42,7 +42,7 @@ namespace EscapeEngine
 			}
 			else if (LevelName.Equals("[Next Level]"))
 			{
-				MonoSingleton<GameManager>.Instance.LevelHelper.LoadNextLevel(WinGameHandler, LockPackHandler, FailHandler, loadScreenPrefab);
+				MonoSingleton<GameManager>.Instance.LevelHelper.LoadNextLevel(WinGameHandler, LockPackHandler, FailHandler, loadScreen);
 			}
 			else
 			{
@@ -58,7 +58,7 @@ namespace EscapeEngine
 					// Only open or complete levels load; any other state returns to StartMenu.
 					if (levelByIndex.CurrentLevelState == LevelState.Level_Complete || levelByIndex.CurrentLevelState == LevelState.Level_Open)
 					{
-						loadScreenPrefab.SetActive(true);
+						loadScreen.SetActive(true);
 						Application.LoadLevel(LevelName);
 					}
 					else
@@ -71,13 +71,13 @@ namespace EscapeEngine
 
 		private void FailHandler()
 		{
-			loadScreenPrefab.SetActive(false);
+			loadScreen.SetActive(false);
 			Application.LoadLevel("StartMenu");
 		}
 
 		private void WinGameHandler()
 		{
-			loadScreenPrefab.SetActive(false);
+			loadScreen.SetActive(false);
 			if (MonoSingleton<GameManager>.Instance.GameMenuController != null)
 			{
 				MonoSingleton<GameManager>.Instance.GameMenuController.OpenMenu("WinGameMenu", false);
@@ -90,7 +90,7 @@ namespace EscapeEngine
 
 		private void LockPackHandler()
 		{
-			loadScreenPrefab.SetActive(false);
+			loadScreen.SetActive(false);
 			if (MonoSingleton<GameManager>.Instance.GameMenuController != null)
 			{
 				MonoSingleton<GameManager>.Instance.GameMenuController.OpenMenu("LockNextLevelMenu", false);

@@ -106,7 +106,7 @@ namespace EscapeEngine {
       }
     }
 
-    private int _currentTextPathIndex;
+    private int _currentTextPartIndex;
 
     /// <summary>
     /// The lock screen and both continue buttons share one step counter, so any of them advances
@@ -114,14 +114,14 @@ namespace EscapeEngine {
     /// </summary>
     void HandleOnMentorLockScreenClickEvent (MentorLockScreen sender)
     { 
-      _currentTextPathIndex++;
-      SwitchToTextPart(_currentTextPathIndex);
+      _currentTextPartIndex++;
+      SwitchToTextPart(_currentTextPartIndex);
     }
 
     void HandleOnMentorContinueButtonClickEvent (MentorContinueButton sender)
     {
-      _currentTextPathIndex++;
-      SwitchToTextPart (_currentTextPathIndex);
+      _currentTextPartIndex++;
+      SwitchToTextPart (_currentTextPartIndex);
     }
 
     /* --- public methods --- */
@@ -153,13 +153,13 @@ namespace EscapeEngine {
     }
 
     public void ShowInstructionText(string instructionText) {
-      _currentTextPathIndex = 0;
+      _currentTextPartIndex = 0;
       string[] separatingStrings = { "<tc>" };
       // Text is split into steps at each "<tc>" marker and empty parts are dropped, so
       // "A<tc><tc>B" gives two steps. Text with no marker is a single step.
       _instructions = Localization.Get(instructionText).Split (separatingStrings, StringSplitOptions.RemoveEmptyEntries);
 
-      SwitchToTextPart(_currentTextPathIndex);
+      SwitchToTextPart(_currentTextPartIndex);
       
       // mirror left/right about inforamtion
       mentorLeftRightController.SetActualInformation();

@@ -47,7 +47,7 @@ namespace EscapeEngine
                 timeCounter += Time.deltaTime;
                 if (timeCounter >= clipLength)
                 {
-                    DestroySelf();
+                    FinishPlaying();
                 }
             }
         }
@@ -89,7 +89,7 @@ namespace EscapeEngine
             if (audio && this)
             {
                 audio.Stop();
-                DestroySelf();
+                FinishPlaying();
             }
         }
 
@@ -98,7 +98,7 @@ namespace EscapeEngine
             Play();
         }
 
-        private void DestroySelf()
+        private void FinishPlaying()
         {
             // Resets the counter and name and raises PlayCompleted; the GameObject itself is not
             // destroyed here.

@@ -84,10 +84,10 @@ namespace EscapeEngine.UILogic
 
             // The collider is resized to the background so the tappable area matches the drawn
             // size; the GameObject must have a BoxCollider.
-            Vector3 parentObjectBounds = gameObject.GetComponent<BoxCollider>().size;
-            parentObjectBounds.x = buttonWidth;
-            parentObjectBounds.y = buttonHeight;
-            gameObject.GetComponent<BoxCollider>().size = parentObjectBounds;
+            Vector3 colliderSize = gameObject.GetComponent<BoxCollider>().size;
+            colliderSize.x = buttonWidth;
+            colliderSize.y = buttonHeight;
+            gameObject.GetComponent<BoxCollider>().size = colliderSize;
             // The shift adds to the current position and runs only in Start, so each instance is
             // moved a single time.
             if (shiftPositionVector == ShiftPositionVector.Left)

@@ -45,14 +45,14 @@ namespace EscapeEngine.UILogic
 				// Each cell spans the panel width minus cellWidthBgOffset on both sides, for
 				// example 200 - 4*2 = 192.
 				cell.GetComponent<UISprite>().width = backgroundPanel.width-cellWidthBgOffset*2;
-				var cellSize = cell.GetComponent<UISprite>();
+				var cellSprite = cell.GetComponent<UISprite>();
 				// cellActiveSpace is shared evenly among the cells, plus one unit; for example
 				// 540/6 + 1 = 91.
-				cellSize.height = (int)(1+cellActiveSpace/cellCount);
+				cellSprite.height = (int)(1+cellActiveSpace/cellCount);
 				// Cells stack downward from below the caption; the first is offset by half its
 				// height so its top edge meets the start point, and each further one by height
 				// plus cellDYOffset.
-				cell.transform.localPosition = cellGeneratedStartPosition + Vector3.down * (cellSize.height/2 + i*(cellSize.height + cellDYOffset));
+				cell.transform.localPosition = cellGeneratedStartPosition + Vector3.down * (cellSprite.height/2 + i*(cellSprite.height + cellDYOffset));
 				cell.GetComponent<UICellItemController>().InitCell();
 				resultList.Add(cell.GetComponent<UICellItemController>());
 			}

@@ -28,7 +28,7 @@ namespace EscapeEngine.UILogic
             levelState = currentLevelState;
             // The button's normal sprite must match the frame, otherwise NGUI restores the old
             // sprite after hover or press ends.
-            UIButton component = GetComponent<UIButton>();
+            UIButton button = GetComponent<UIButton>();
             switch (currentLevelState)
             {
                 case UILevelState.level_Complete:
@@ -38,28 +38,28 @@ namespace EscapeEngine.UILogic
                     {
                         frame.spriteName = "frame_complete";
                     }
-                    component.normalSprite = "frame_complete";
+                    button.normalSprite = "frame_complete";
                     break;
                 case UILevelState.level_Open:
                     if (frame != null)
                     {
                         frame.spriteName = "frame";
                     }
-                    component.normalSprite = "frame";
+                    button.normalSprite = "frame";
                     break;
                 case UILevelState.level_Close:
                     if (frame != null)
                     {
                         frame.spriteName = "frame_close";
                     }
-                    component.normalSprite = "frame_close";
+                    button.normalSprite = "frame_close";
                     break;
                 case UILevelState.level_Lock:
                     if (frame != null)
                     {
                         frame.spriteName = "frame_lock";
                     }
-                    component.normalSprite = "frame_lock";
+                    button.normalSprite = "frame_lock";
                     break;
             }
         }

@@ -46,9 +46,9 @@ namespace EscapeEngine.UILogic
         {
             packState = newState;
 
-            UIButton button = base.gameObject.GetComponent<UIButton>();
+            UIButton button = gameObject.GetComponent<UIButton>();
 
-            Vector3 newVector = caption.transform.localPosition;
+            Vector3 captionPosition = caption.transform.localPosition;
 
             // States without a case leave the card's look unchanged.
             switch (packState) {
@@ -59,8 +59,8 @@ namespace EscapeEngine.UILogic
                     frame.spriteName = "frame_more_game";
                     frame.width = 226;
                     frame.height = 254;
-                    newVector.y = -80;
-                    caption.transform.localPosition = newVector;
+                    captionPosition.y = -80;
+                    caption.transform.localPosition = captionPosition;
                     // All four button sprites use one name, so hover and press never swap to a
                     // different frame.
                     button.normalSprite = "frame_more_game";
@@ -76,8 +76,8 @@ namespace EscapeEngine.UILogic
                     frame.spriteName = "frame_purchased";
                     frame.width = 224;
                     frame.height = 222;
-                    newVector.y = -60;
-                    caption.transform.localPosition = newVector;
+                    captionPosition.y = -60;
+                    caption.transform.localPosition = captionPosition;
                     button.normalSprite = "frame_purchased";
                     button.hoverSprite = "frame_purchased";
                     button.pressedSprite = "frame_purchased";

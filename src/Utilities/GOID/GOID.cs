@@ -27,7 +27,7 @@ namespace Utilities.GOID
 			var io = go.GetComponent<InventoryObject>();
 			var mg = go.GetComponent<EscapeEngine.Minigame.Minigame>();
 			var loc = go.GetComponent<EscapeEngine.Location>();
-			var ttt = go.GetComponent<TouchTonnelObject>();
+			var tto = go.GetComponent<TouchTonnelObject>();
 
 			// All three together are rejected. Any two are allowed, and the first match below
 			// decides the prefix.
@@ -42,7 +42,7 @@ namespace Utilities.GOID
 				_prefix = "[Minigame] ";
 			else if ( loc != null)
 				_prefix = "[Location] ";
-			else if( ttt != null )
+			else if( tto != null )
 				_prefix = "[TouchTonnel] ";
 			else
 				throw new NotImplementedException( "Component GameplayObject, InventoryObject or Minigame in GameObject are not implemented" );

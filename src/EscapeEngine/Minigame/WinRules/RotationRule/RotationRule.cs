@@ -59,9 +59,9 @@ namespace EscapeEngine.Minigame.WinRules.RotationRule
                 bool isRightRotation = false;
                 // An empty angles array can never match, so that block always makes the check
                 // lose.
-                foreach (int angel in rotationBlock.angles)
+                foreach (int angle in rotationBlock.angles)
                 {
-                    if (rotationBlock.gameplayObject.Rotation == angel)
+                    if (rotationBlock.gameplayObject.Rotation == angle)
                     {
                         isRightRotation = true;
                         break;

@@ -23,25 +23,25 @@ namespace EscapeEngine.Minigame.WinRules.StateRule
         public int skipFirstFailEvent;
         
         /// <summary>
-        /// nextCheckIndex is the block expected next. firstFailEvent counts tolerated wrong events,
+        /// nextCheckIndex is the block expected next. failEventCount counts tolerated wrong events,
         /// and only StartCheck resets it.
         /// </summary>
         private int nextCheckIndex;
-        private int firstFailEvent;
+        private int failEventCount;
 
         public override void StartCheck()
         {
             this.nextCheckIndex = 0;
-            this.firstFailEvent = 0;
+            this.failEventCount = 0;
             foreach (var block in StateBlocks)
             {
                 block.gameplayObject.IsVisibleChanged += GameplayObjectIsVisibleChanged;
                 block.gameplayObject.IsActiveChanged += GameplayObjectIsActiveChanged;
             }
-            foreach (var block in FailGameplayObject)
+            foreach (var failObject in FailGameplayObject)
             {
-                block.IsVisibleChanged += FailGameplayObjectIsVisibleChanged;
-                block.IsActiveChanged += FailGameplayObjectIsActiveChanged;
+                failObject.IsVisibleChanged += FailGameplayObjectIsVisibleChanged;
+                failObject.IsActiveChanged += FailGameplayObjectIsActiveChanged;
             }
         }
 
@@ -52,10 +52,10 @@ namespace EscapeEngine.Minigame.WinRules.StateRule
                 block.gameplayObject.IsVisibleChanged -= GameplayObjectIsVisibleChanged;
                 block.gameplayObject.IsActiveChanged -= GameplayObjectIsActiveChanged;
             }
-            foreach (var block in FailGameplayObject)
+            foreach (var failObject in FailGameplayObject)
             {
-                block.IsVisibleChanged -= FailGameplayObjectIsVisibleChanged;
-                block.IsActiveChanged -= FailGameplayObjectIsActiveChanged;
+                failObject.IsVisibleChanged -= FailGameplayObjectIsVisibleChanged;
+                failObject.IsActiveChanged -= FailGameplayObjectIsActiveChanged;
             }
         }
 
@@ -94,25 +94,25 @@ namespace EscapeEngine.Minigame.WinRules.StateRule
             // This gives -1 for fail objects, so they never match the expected index.
             int index = Array.FindIndex(StateBlocks, (block) => block.gameplayObject == sender);
             // A wrong event with none tolerated so far.
-            if ((this.nextCheckIndex != index) && (this.firstFailEvent == 0))
+            if ((this.nextCheckIndex != index) && (this.failEventCount == 0))
             {
                 if (skipFirstFailEvent > 0)
-                    if (this.firstFailEvent == 0)
+                    if (this.failEventCount == 0)
                     {
-                        this.firstFailEvent++;
+                        this.failEventCount++;
                         // A tolerated wrong event still loses once the count plus the blocks
                         // already matched reaches the block count. For example, with 3 blocks and
                         // 2 matched, one wrong event gives 1 + 2 = 3 and loses.
-                        if (this.firstFailEvent + nextCheckIndex >= StateBlocks.Length)
+                        if (this.failEventCount + nextCheckIndex >= StateBlocks.Length)
                             this.OnCheckWinCompleted(false);
                     }
                     else
                         this.OnCheckWinCompleted(false);
                 else
-                    if (skipFirstFailEvent > firstFailEvent)
+                    if (skipFirstFailEvent > failEventCount)
                     {
-                        this.firstFailEvent++;
-                        if (this.firstFailEvent + nextCheckIndex >= StateBlocks.Length)
+                        this.failEventCount++;
+                        if (this.failEventCount + nextCheckIndex >= StateBlocks.Length)
                             this.OnCheckWinCompleted(false);
                     }
                     else
@@ -123,12 +123,12 @@ namespace EscapeEngine.Minigame.WinRules.StateRule
                 // After a tolerated wrong event, a later event out of order counts as another wrong
                 // event. For example, with skip 2, 3 blocks and index 1, the first wrong event makes
                 // the count 1 (1 + 1 < 3). The next wrong one makes it 2, and 2 + 1 = 3 loses.
-                if (firstFailEvent > 0 && this.nextCheckIndex != index)
+                if (failEventCount > 0 && this.nextCheckIndex != index)
                 {
-                    if (skipFirstFailEvent > firstFailEvent)
+                    if (skipFirstFailEvent > failEventCount)
                     {
-                        this.firstFailEvent++;
-                        if (this.firstFailEvent + nextCheckIndex >= StateBlocks.Length)
+                        this.failEventCount++;
+                        if (this.failEventCount + nextCheckIndex >= StateBlocks.Length)
                             this.OnCheckWinCompleted(false);
                     }
                     else
@@ -209,7 +209,7 @@ namespace EscapeEngine.Minigame.WinRules.StateRule
             CheckWin();
         }
 
-        private void GameplayObjectIsActiveChanged(InteractiveObject sender, bool isVisible)
+        private void GameplayObjectIsActiveChanged(InteractiveObject sender, bool isActive)
         {
             CheckWin();
         }
