@@ -147,8 +147,7 @@ namespace EscapeEngine
 		private void CorrectGameplayObjectPositionAndRotationProperties() {
 			var localPosition = _transform.localPosition;
 			// The cast truncates toward zero, e.g. 12.7 becomes 12 and -3.9 becomes -3.
-			var position = new Vector2i( ( int )localPosition.x, ( int )localPosition.y );
-			Position = position;
+			Position = new Vector2i( ( int )localPosition.x, ( int )localPosition.y );
 
 			var localRotation = _transform.localRotation.eulerAngles;
 			Rotation = ( int )localRotation.z;

@@ -42,8 +42,7 @@ namespace EscapeEngine {
 		/// </summary>
 		public void LoadProfileData () {
 			String dataPath = Path.Combine( Application.persistentDataPath, "SavedData/Profile" );
-			if ( Directory.Exists( dataPath ) ) {
-			} else {
+			if ( !Directory.Exists( dataPath ) ) {
 				Debug.Log( "path = " + dataPath + " do not exist!" );
 			}
 		}

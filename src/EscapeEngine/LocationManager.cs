@@ -79,8 +79,7 @@ namespace EscapeEngine
         {
             for (int i = 0; i < Locations.Count; i++)
             {
-                Location loc = Locations[i];
-                loc.DeactivateLocation();
+                Locations[i].DeactivateLocation();
             }
 
             location.ActivateLocation();

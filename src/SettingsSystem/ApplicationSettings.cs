@@ -14,7 +14,7 @@ namespace SettingsSystem
         /// </summary>
         static ApplicationSettings()
         {
-            string scriptTypeFullName = "ApplicationSettings" ;
+            string settingsFilesName = "ApplicationSettings" ;
             string folderPath = Application.persistentDataPath + "/ApplicationSettings";
             Dictionary<Keys, string> filePathsAndKeys = new Dictionary<Keys, string>
             {
@@ -38,19 +38,19 @@ namespace SettingsSystem
 				{typeof(EscapeEngine.FacebookSettings), "FacebookSettings"},
 				{typeof(EscapeEngine.FontConfig), "FontConfig"},
             };
-            _settings = new Settings<Keys>(scriptTypeFullName, folderPath, filePathsAndKeys, filePathsAndTypeNames);
+            _settings = new Settings<Keys>(settingsFilesName, folderPath, filePathsAndKeys, filePathsAndTypeNames);
             
             //Auto inits
-            var all = _settings.Get<EscapeEngine.PurchaseSettigs>();
-			var all_1 = _settings.Get<EscapeEngine.AdsSettings>();
-			var all_2 = _settings.Get<EscapeEngine.YouTubeSettings>();
+            _settings.Get<EscapeEngine.PurchaseSettigs>();
+			_settings.Get<EscapeEngine.AdsSettings>();
+			var youTubeSettings = _settings.Get<EscapeEngine.YouTubeSettings>();
 			// YouTubeSettings is the only type that is written back right after being read.
-			_settings.Set<EscapeEngine.YouTubeSettings>(all_2);
-			var all_3 = _settings.Get<EscapeEngine.RateMeSettings>();
-			var all_4 = _settings.Get<EscapeEngine.CustomPromotionSettings>();
-			var all_5 = _settings.Get<EscapeEngine.WalkthroughLinks>();
-			var all_6 = _settings.Get<EscapeEngine.FontConfig>();
-			var all_7 = _settings.Get<EscapeEngine.FacebookSettings>();
+			_settings.Set<EscapeEngine.YouTubeSettings>(youTubeSettings);
+			_settings.Get<EscapeEngine.RateMeSettings>();
+			_settings.Get<EscapeEngine.CustomPromotionSettings>();
+			_settings.Get<EscapeEngine.WalkthroughLinks>();
+			_settings.Get<EscapeEngine.FontConfig>();
+			_settings.Get<EscapeEngine.FacebookSettings>();
         }
 
         public enum Keys

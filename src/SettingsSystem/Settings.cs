@@ -75,7 +75,7 @@ namespace SettingsSystem
         /// </summary>
         private bool TryLoadData<T>(K key)
         {
-            string fileName = null; ;
+            string fileName = null;
 			string filePath = null;
 			if (key.Equals(default(K)))
 			{

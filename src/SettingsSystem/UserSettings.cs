@@ -45,12 +45,9 @@ namespace SettingsSystem
 
             // Each stored type is read and written straight back, in this order, before any
             // caller's Get or Set.
-            var stor1 = _settings.Get<GamePacks>();
-            _settings.Set(stor1);
-            var stor2 = _settings.Get<UserPrefs>();
-            _settings.Set(stor2);
-            var stor3 = _settings.Get<UserData>();
-            _settings.Set(stor3);
+            _settings.Set(_settings.Get<GamePacks>());
+            _settings.Set(_settings.Get<UserPrefs>());
+            _settings.Set(_settings.Get<UserData>());
 
         }
 
