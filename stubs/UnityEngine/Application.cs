@@ -80,7 +80,7 @@ namespace UnityEngine
 	{
 		internal static Dictionary<string, int> values;
 
-		static string File { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
+		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
 
 		static Dictionary<string, int> Values
 		{
@@ -88,8 +88,8 @@ namespace UnityEngine
 			{
 				if (values != null) return values;
 				values = new Dictionary<string, int>();
-				if (System.IO.File.Exists(File))
-					foreach (string line in System.IO.File.ReadAllLines(File))
+				if (File.Exists(FilePath))
+					foreach (string line in File.ReadAllLines(FilePath))
 					{
 						int eq = line.LastIndexOf('=');
 						if (eq > 0) values[line.Substring(0, eq)] = int.Parse(line.Substring(eq + 1), CultureInfo.InvariantCulture);
@@ -106,7 +106,7 @@ namespace UnityEngine
 		{
 			List<string> lines = new List<string>();
 			foreach (KeyValuePair<string, int> p in Values) lines.Add(p.Key + "=" + p.Value.ToString(CultureInfo.InvariantCulture));
-			System.IO.File.WriteAllLines(File, lines);
+			File.WriteAllLines(FilePath, lines);
 		}
 	}
 

@@ -44,7 +44,7 @@ namespace UnityEngine
 			if (original is GameObject go) return Cloner.Clone(go);
 			if (original is Component c)
 			{
-				GameObject copy = Cloner.Clone(c.gameObject, out Dictionary<object, object> map);
+				Cloner.Clone(c.gameObject, out Dictionary<object, object> map);
 				return (Object)map[c];
 			}
 			Object o = (Object)Activator.CreateInstance(original.GetType(), true);
