@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 16: the banner and interstitial requests, and the layouts that follow OnAdChanged (the video
+/// The banner and interstitial requests, and the layouts that follow OnAdChanged (the video
 /// ads' set-up is tested with the game's start, in StartGameTests).
 /// </summary>
 public class AdTests : GameTest

@@ -5,7 +5,7 @@ using EscapeEngine.Math;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Level scene parts for the gameplay tests (jobs 5, 6, 9, 11).</summary>
+/// <summary>Level scene parts for the gameplay tests.</summary>
 public abstract class GameplaySceneTest : GameTest
 {
 	/// <summary>A scene object whose serialized fields are set before it wakes, as a loaded scene's are.</summary>

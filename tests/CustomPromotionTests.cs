@@ -11,7 +11,7 @@ using UnityEngine;
 using CustomPromotion;
 using Xunit;
 
-/// <summary>Job 20: the promotion's features, bundled and fetched from the settings' URL (a loopback server here).</summary>
+/// <summary>The promotion's features, bundled and fetched from the settings' URL (a loopback server here).</summary>
 public class CustomPromotionTests : GameTest
 {
 	static readonly string[] Saved = { "promotion", "main_feature", "more_games_1_feature", "more_games_2_feature" };

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 19: the share button signs in, posts by FacebookSettings and shows the result alert.
+/// The share button signs in, posts by FacebookSettings and shows the result alert.
 /// </summary>
 public class FacebookShareTests : GameTest
 {

@@ -4,7 +4,7 @@ using EscapeEngine.Minigame;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 26: the small public helpers the other jobs rest on.</summary>
+/// <summary>The small public helpers the rest of the game uses.</summary>
 public class HelperTests : GameTest
 {
 	[Fact]

@@ -4,7 +4,7 @@ using EscapeEngine;
 using EscapeEngine.UILogic;
 using Xunit;
 
-/// <summary>Job 21: the layout helpers of the menu scenes.</summary>
+/// <summary>The layout helpers of the menu scenes.</summary>
 public class LayoutHelpersTests : GameTest
 {
 	public override void Dispose()

@@ -151,7 +151,7 @@ public class LevelSaveTests : GameplaySceneTest
 	[Fact]
 	public void PausingTheAppSavesTheLevelBeingPlayed()
 	{
-		var manager = GameManager.Instance;
+		_ = GameManager.Instance;
 		PackConfigManager.Instance.ActualPackIndex = 0;
 		PackConfigManager.Instance.ActualLevelIndex = 2;
 		string file = Path.Combine(Application.persistentDataPath, "UserSettings", "UserData.xml");

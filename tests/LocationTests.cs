@@ -85,11 +85,11 @@ public class LocationTests : GameplaySceneTest
 		var b = Place("B");
 		var manager = LocationManager.Instance;
 		manager.PushLocation(a, true);
-		var go = ScriptableObject.CreateInstance<SwitchLocationAction>();
-		go.LocationToSwitch = b;
-		go.AddToLocationsStack = addToStack;
-		go.RemoveCurrentLocationFromLocationsStack = replaceCurrent;
-		go.Invoke();
+		var switchAction = ScriptableObject.CreateInstance<SwitchLocationAction>();
+		switchAction.LocationToSwitch = b;
+		switchAction.AddToLocationsStack = addToStack;
+		switchAction.RemoveCurrentLocationFromLocationsStack = replaceCurrent;
+		switchAction.Invoke();
 		Assert.True(b.IsActive && !a.IsActive && !room.IsActive);
 		manager.PopLocation();
 		Assert.Equal(expected, manager.currentLocation.name);

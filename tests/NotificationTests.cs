@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using NotificationScripts;
 using Xunit;
 
-/// <summary>Job 22: observers are added and removed by name and hear what is posted to that name.</summary>
+/// <summary>Observers are added and removed by name and hear what is posted to that name.</summary>
 public class NotificationTests : GameTest
 {
 	[Fact]

@@ -5,7 +5,7 @@ using Utilities.GOID;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 23: each scene object gets its own id, kept while it lives.</summary>
+/// <summary>Each scene object gets its own id, kept while it lives.</summary>
 public class ObjectIdTests : GameTest
 {
 	static IList Entries()

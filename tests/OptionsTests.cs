@@ -4,7 +4,7 @@ using SettingsSystem;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 13: the options menus mute music and effects, their captions follow, and their buttons lead on.</summary>
+/// <summary>The options menus mute music and effects, their captions follow, and their buttons lead on.</summary>
 public class OptionsTests : GameTest
 {
 	static UILabel Caption<T>(Component menu) where T : Component

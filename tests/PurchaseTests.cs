@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 15: the bonus menu's purchases on the unpaid billing stand-in, restore, and the alerts.
+/// The bonus menu's purchases on the unpaid billing stand-in, restore, and the alerts.
 /// </summary>
 public class PurchaseTests : GameTest
 {

@@ -7,7 +7,7 @@ using SettingsSystem;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 12: bundled settings copied to the data folder and kept there; fonts and sizes per language.</summary>
+/// <summary>Bundled settings copied to the data folder and kept there; fonts and sizes per language.</summary>
 public class SettingsTests : GameTest
 {
 	static string PrefsFile { get { return Path.Combine(Application.persistentDataPath, "UserSettings", "UserPrefs.xml"); } }

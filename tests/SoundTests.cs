@@ -3,7 +3,7 @@ using EscapeEngine;
 using SettingsSystem;
 using Xunit;
 
-/// <summary>Job 24: sound effects from a pool of handlers, background music with fades.</summary>
+/// <summary>Sound effects from a pool of handlers, background music with fades.</summary>
 public class SoundTests : GameTest
 {
 	static int Playing(string handler)

@@ -4,7 +4,7 @@ using SettingsSystem;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 1: the first scene's initializer brings the game up.</summary>
+/// <summary>The first scene's initializer brings the game up.</summary>
 public class StartGameTests : GameTest
 {
 	readonly CultureInfo culture = CultureInfo.CurrentUICulture;

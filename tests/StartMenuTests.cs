@@ -3,7 +3,7 @@ using EscapeEngine.UILogic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 2: the start menu's buttons and Android back.</summary>
+/// <summary>The start menu's buttons and Android back.</summary>
 public class StartMenuTests : GameTest
 {
 	string requested;

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 25: the tween demos, played as their Play button would after the first frame.</summary>
+/// <summary>The tween demos, played as their Play button would after the first frame.</summary>
 public class TweenDemoTests : GameTest
 {
 	static Transform[] Cubes()

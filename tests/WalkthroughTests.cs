@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 17: the walkthrough cards and Help's Watch: connection check, the ad unless ads are off, the link, the return.
+/// The walkthrough cards and Help's Watch: connection check, the ad unless ads are off, the link, the return.
 /// </summary>
 public class WalkthroughTests : GameTest
 {
